@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PauseUI : BaseUI
+{   
+	private void Start()
+	{
+	}
+
+	// resume the game
+	public void Resume()
+	{   
+		// Restores normal time; pausing is assumed to have set it to 0.
+		Time.timeScale = 1f;
+		base.gameObject.SetActive(false);
+	}
+}
