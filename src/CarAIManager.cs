@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>
 /// The same traffic car, but moved along a closed, looping path by hoMove instead of a

@@ -50,6 +50,7 @@ public class GameSceneController : MonoBehaviour
 	private void Start()
 	{
 		this.uiManager = UnityEngine.Object.FindObjectOfType<UIManager>();
+		this.PlayerInitialize();
 		if (Singleton<GameController>.Instance.soundController != null)
 		{
 			Singleton<GameController>.Instance.soundController.PlayIngameMusic();

@@ -774,7 +774,7 @@ public class Gangster : MonoBehaviour
 			Singleton<GameController>.Instance.currentLevelController.PoliceManKillCount();
 
 		else if(characterRole.Equals(Role.Terrorist))
-			Singleton<GameController>.Instance.currentLevelController.PoliceManKillCount();
+			Singleton<GameController>.Instance.currentLevelController.TerroristKillCount();
 
 		if (MoneyPack)
 		{

@@ -63,6 +63,7 @@ public class KS_Controller : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        rccMobileButton = FindObjectOfType<RCCMobileButtons>();
         // On foot the camera trails at distance 4.5 and height 1.5; in a car at 5.6 and 2.4.
         SetMainCamera(4.5f, 1.5f, player.transform.GetChild(0));
         Singleton<GameController>.Instance.soundController.PlayIngameMusic();

@@ -87,6 +87,7 @@ public class LevelCompleteUI : BaseUI
 		Time.timeScale = 1f;
 		this.uiManager = FindObjectOfType<UIManager>();
 		this.ShowAwards();
+		this.SetUnlockMissionAndLevel();
 
 		if (!Constants.isMusicOn())
 		{
