@@ -244,7 +244,14 @@ namespace UnityEngine
             return list;
         }
 
-        static bool Moves(Collider c) { return c is CharacterController || c.attachedRigidbody != null; }
+        // What moves a collider: its rigidbody, else a character controller on it or above it.
+        static Transform Body(Collider c)
+        {
+            Rigidbody rb = c.attachedRigidbody;
+            if (rb != null) return rb.transform;
+            CharacterController cc = c.GetComponentInParent<CharacterController>();
+            return cc != null ? cc.transform : null;
+        }
 
         internal static void Simulate(float dt)
         {
@@ -259,9 +266,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if (a.gameObject == b.gameObject || (!Moves(a) && !Moves(b))) continue;
-                    Rigidbody ra = a.attachedRigidbody;
-                    if (ra != null && ra == b.attachedRigidbody) continue;
+                    Transform ba = Body(a), bb = Body(b);
+                    if (a.gameObject == b.gameObject || (ba == null && bb == null) || ba == bb) continue;
                     if (!Overlap(min[i], max[i], min[j], max[j])) continue;
                     Pair p = new Pair(a, b, a.isTrigger || b.isTrigger);
                     if (ignored.Contains(p)) continue;
