@@ -8,7 +8,8 @@ using Object = UnityEngine.Object;
 
 public static class Scenes
 {
-    /// <summary>Registers the scenes, creates the persistent objects and loads the main menu.</summary>
+    /// <summary>Registers the scenes, creates the persistent objects, loads the main menu and runs
+    /// its first frame.</summary>
     public static void Start()
     {
         Engine.RegisterScene("MainMenu", MainMenu);
@@ -16,6 +17,7 @@ public static class Scenes
         Engine.RegisterScene("GamePlayScene", GamePlayScene);
         Engine.Build(Persistent);
         Engine.LoadScene("MainMenu");
+        Engine.Frame();
     }
 
     static void Persistent()
