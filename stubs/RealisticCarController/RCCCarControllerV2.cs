@@ -19,14 +19,15 @@ public class RCCCarControllerV2 : MonoBehaviour {
 	public float maxspeed = 220f;
 	// Top speed in reverse, in km/h.
 	public float maxReverseSpeed = 30f;
-	// Metres per second gained each second at full throttle.
-	public float acceleration = 8f;
+	// Metres per second gained each second at full throttle (on the ground the engine's friction
+	// takes some of it back, as rolling resistance).
+	public float acceleration = 12f;
 	// Metres per second lost each second when braking with reverse throttle.
 	public float brakeDeceleration = 12f;
 	// Metres per second lost each second with the handbrake on.
 	public float handbrakeDeceleration = 20f;
-	// Metres per second lost each second with no throttle.
-	public float coastDeceleration = 2f;
+	// Metres per second lost each second with no throttle, on top of the ground's friction.
+	public float coastDeceleration = 1f;
 	// Degrees per second turned at full steering, reached at fullSteerSpeed (m/s).
 	public float steerRate = 60f;
 	public float fullSteerSpeed = 10f;
