@@ -147,7 +147,7 @@ public static class Scenes
 
         GameObject level = Make("Level1", null, false);
         EnterExitController car = TrafficCar(level.transform, new Vector3(4f, 0f, 10f));
-        CarParkingController parking = ParkingZone(level.transform, new Vector3(4f, 0f, 30f));
+        CarParkingController parking = ParkingZone(level.transform, new Vector3(4f, 0f, 40f));
         LevelController levelController = level.AddComponent<LevelController>();
         levelController.tasks = new[] { LevelController.MissionTask.CarDrive, LevelController.MissionTask.Parking };
         levelController.missionCarDrive.carDriveController = car;
