@@ -18,7 +18,7 @@ public class UIManager : MonoBehaviour
     public Text messageTitle;
     public Text messageText;
     public float messageTime = 3f;
-    private float hideMessageAt;
+    private int messagesShown;
 
     public GameObject levelCompleteUI;
     public GameObject gameOverUI;
@@ -40,13 +40,15 @@ public class UIManager : MonoBehaviour
         messageTitle.text = title;
         messageText.text = message;
         messagePanel.SetActive(true);
-        hideMessageAt = Time.time + messageTime;
+        messagesShown++;
+        Invoke("HideMessage", messageTime);
     }
 
-    void Update()
+    // The panel goes once the last message shown has had its time.
+    void HideMessage()
     {
-        // A message stays up for messageTime seconds after the last one was shown.
-        if (messagePanel.activeSelf && Time.time >= hideMessageAt)
+        messagesShown--;
+        if (messagesShown == 0)
         {
             messagePanel.SetActive(false);
         }
