@@ -154,7 +154,11 @@ public static class Scenes
         levelController.missionCarParking.parkingController = parking;
 
         KS_Controller ks = Make("LevelManager").AddComponent<KS_Controller>();
-        ks.gameLevels = new[] { new KS_Controller.GameLevel { levelN0 = "1", LevelObj = level, playerPos = Make("PlayerStart", level.transform) } };
+        GameObject start = Make("PlayerStart", level.transform);
+        start.transform.position = new Vector3(0f, 0f, 2f);
+        // The ten levels of a mission all play this one level.
+        ks.gameLevels = new KS_Controller.GameLevel[10];
+        for (int i = 0; i < 10; i++) ks.gameLevels[i] = new KS_Controller.GameLevel { levelN0 = (i + 1).ToString(), LevelObj = level, playerPos = start };
         ks.player = player.gameObject;
         ks.mainCamera = mainCamera;
         ks.gameUiManager = ui;

@@ -21,7 +21,7 @@ namespace UnityEngine
         static int pendingScene = -2;
         static AsyncOperation pendingOperation;
 
-        internal static bool deferAwake, inFixedStep;
+        internal static bool deferAwake, inFixedStep, loading;
         internal static double time, unscaledTime, fixedAccumulator;
         internal static int frameCount;
         internal static int sceneIndex = -1;
@@ -135,12 +135,16 @@ namespace UnityEngine
                 if (go.transform.parentTransform == null && !go.persistent && !go.asset) DestroyNow(go);
             sceneIndex = index;
             sceneName = name;
-            deferAwake = true;
-            try { build(); }
-            finally { deferAwake = false; }
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !mb.awakened && !mb.destroyed && mb.gameObject.activeInHierarchy) AwakeOne(mb);
-            if (index >= 0) Broadcast("OnLevelWasLoaded", index);
+            deferAwake = loading = true;
+            try
+            {
+                build();
+                deferAwake = false;
+                foreach (Component c in components.ToArray())
+                    if (c is MonoBehaviour mb && !mb.awakened && !mb.destroyed && mb.gameObject.activeInHierarchy) AwakeOne(mb);
+                if (index >= 0) Broadcast("OnLevelWasLoaded", index);
+            }
+            finally { deferAwake = loading = false; }
         }
 
         // ---- the player loop ----
@@ -310,7 +314,8 @@ namespace UnityEngine
             }
             catch (Exception e) { r.done = true; Report(e); return; }
             r.waitFor = r.routine.Current;
-            r.frame = frameCount;
+            // A scene loads between frames: what it starts waits for the coming frame, not the one after.
+            r.frame = loading ? frameCount - 1 : frameCount;
             if (r.waitFor is WaitForSeconds w) r.until = time + w.seconds;
         }
 

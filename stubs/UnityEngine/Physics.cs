@@ -259,14 +259,15 @@ namespace UnityEngine
                 if (c is Rigidbody rb && !rb.destroyed && rb.gameObject.activeInHierarchy) rb.Step(dt);
             List<Collider> cols = LiveColliders();
             Vector3[] min = new Vector3[cols.Count], max = new Vector3[cols.Count];
-            for (int i = 0; i < cols.Count; i++) cols[i].WorldBox(out min[i], out max[i]);
+            Transform[] bodies = new Transform[cols.Count];
+            for (int i = 0; i < cols.Count; i++) { cols[i].WorldBox(out min[i], out max[i]); bodies[i] = Body(cols[i]); }
             HashSet<Pair> now = new HashSet<Pair>();
             List<Pair> began = new List<Pair>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    Transform ba = Body(a), bb = Body(b);
+                    Transform ba = bodies[i], bb = bodies[j];
                     if (a.gameObject == b.gameObject || (ba == null && bb == null) || ba == bb) continue;
                     if (!Overlap(min[i], max[i], min[j], max[j])) continue;
                     Pair p = new Pair(a, b, a.isTrigger || b.isTrigger);
