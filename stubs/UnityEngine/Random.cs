@@ -29,30 +29,7 @@ namespace UnityEngine
             }
         }
 
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector2(Signed(), Signed());
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
 
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector3(Signed(), Signed(), Signed());
-                    float sq = v.sqrMagnitude;
-                    if (sq <= 1f && sq > 1E-6f) return v / (float)Math.Sqrt(sq);
-                }
-            }
-        }
 
         // Uniform random rotation (Shoemake).
         public static Quaternion rotation
