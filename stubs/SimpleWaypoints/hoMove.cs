@@ -4,10 +4,10 @@ using UnityEngine;
 
 public class hoMove : MonoBehaviour {
 
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, loop }
 
 	public PathManager pathContainer;
-	// After the last waypoint, travel on back to the first one.
+	// With loop: after the last waypoint, travel on back to the first one instead of jumping there.
 	public bool closePath = false;
 	// Face the direction of travel.
 	public bool orientToPath = false;
@@ -19,8 +19,6 @@ public class hoMove : MonoBehaviour {
 
 	private bool moving = false;
 	private bool paused = false;
-	private int direction = 1;
-	private bool closing = false;
 
 	public void SetPath (PathManager path) {
 		pathContainer = path;
@@ -28,15 +26,9 @@ public class hoMove : MonoBehaviour {
 
 	// Starts moving from the first waypoint of the path.
 	public void StartMove () {
-		if (!pathContainer || pathContainer.waypoints == null || pathContainer.waypoints.Length == 0) {
-			Debug.LogWarning (name + ": hoMove has no path to move on");
-			return;
-		}
 		currentPoint = 0;
-		direction = 1;
-		closing = false;
 		paused = false;
-		moving = true;
+		moving = pathContainer && pathContainer.waypoints.Length > 0;
 	}
 
 	// Ends the movement; StartMove starts it over.
@@ -53,63 +45,24 @@ public class hoMove : MonoBehaviour {
 	}
 
 	void Update () {
-		if (!moving || paused || !pathContainer)
+		if (!moving || paused)
 			return;
 		Transform[] points = pathContainer.waypoints;
-		if (points == null || points.Length == 0)
-			return;
-		if (currentPoint < 0 || currentPoint >= points.Length)
-			currentPoint = 0;
-		Transform target = points [currentPoint];
-		if (!target)
-			return;
-
-		Vector3 toTarget = target.position - transform.position;
+		Vector3 toTarget = points [currentPoint].position - transform.position;
 		if (orientToPath && toTarget.sqrMagnitude > 0.0001f)
 			transform.rotation = Quaternion.LookRotation (toTarget);
-		transform.position = Vector3.MoveTowards (transform.position, target.position, speed * Time.deltaTime);
-		if (transform.position == target.position)
-			NextPoint (points);
-	}
-
-	private void NextPoint (Transform[] points) {
-		int last = points.Length - 1;
-		if (closing) {
-			// Back at the first waypoint after closing the path: the move is over.
-			moving = false;
+		transform.position = Vector3.MoveTowards (transform.position, points [currentPoint].position, speed * Time.deltaTime);
+		if (transform.position != points [currentPoint].position)
 			return;
-		}
-		if (direction > 0 && currentPoint < last) {
+		if (currentPoint < points.Length - 1)
 			currentPoint++;
-			return;
-		}
-		if (direction < 0 && currentPoint > 0) {
-			currentPoint--;
-			return;
-		}
-
-		// At an end of the path.
-		switch (looptype) {
-		case LoopType.loop:
-			if (closePath) {
-				currentPoint = 0;
-			} else {
-				transform.position = points [0].position;
-				currentPoint = Mathf.Min (1, last);
-			}
-			break;
-		case LoopType.pingPong:
-			direction = -direction;
-			currentPoint = Mathf.Clamp (currentPoint + direction, 0, last);
-			break;
-		default:
-			if (closePath && last > 0) {
-				closing = true;
-				currentPoint = 0;
-			} else {
-				moving = false;
-			}
-			break;
+		else if (looptype != LoopType.loop)
+			moving = false;
+		else if (closePath)
+			currentPoint = 0;
+		else {
+			transform.position = points [0].position;
+			currentPoint = Mathf.Min (1, points.Length - 1);
 		}
 	}
 }

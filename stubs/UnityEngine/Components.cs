@@ -17,8 +17,6 @@ namespace UnityEngine
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters[name] = false; }
         public void Rebind() { parameters.Clear(); }
@@ -32,17 +30,13 @@ namespace UnityEngine
         public bool IsName(string name) { return false; }
     }
 
-    public class AudioClip : Object
-    {
-        public float length = 1f;
-    }
+    public class AudioClip : Object { }
 
     /// <summary>Plays nothing aloud; records what it was asked to play.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
-        public float volume = 1f;
+        public bool loop;
         public bool isPlaying { get; private set; }
         /// <summary>Stand-in only: every clip played, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
@@ -80,14 +74,9 @@ namespace UnityEngine
         Material[] shared = new Material[0];
         bool instanced;
 
-        public Material sharedMaterial
-        {
-            get { return shared.Length > 0 ? shared[0] : null; }
-            set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; }
-        }
         public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); } }
         /// <summary>Like Unity, the first access gives this renderer its own copies of its materials.</summary>
-        public Material material { get { Own(); return shared[0]; } set { sharedMaterial = value; instanced = true; } }
+        public Material material { get { Own(); return shared[0]; } }
         public Material[] materials { get { Own(); return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); instanced = true; } }
 
         void Own()
@@ -106,7 +95,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
     }
 
     public class ParticleSystem : Component

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get { return Engine.inFixedStep ? fixedDeltaTime : Engine.FrameTime * timeScale; } }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
         public static int frameCount { get { return Engine.frameCount; } }
     }
 
@@ -41,7 +40,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         internal static void Hold(KeyCode key, bool isDown)
         {
@@ -81,7 +79,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }

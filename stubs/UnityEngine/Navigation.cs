@@ -15,7 +15,6 @@ namespace UnityEngine.AI
     {
         public Vector3[] corners = new Vector3[0];
         public NavMeshPathStatus status = NavMeshPathStatus.PathInvalid;
-        public void ClearCorners() { corners = new Vector3[0]; }
         internal bool Straight(Vector3 source, Vector3 target)
         {
             corners = new[] { source, target };
@@ -54,8 +53,6 @@ namespace UnityEngine.AI
         Vector3 target;
         bool hasTarget;
 
-        public bool hasPath { get { return hasTarget; } }
-        public bool pathPending { get { return false; } }
         public Vector3 destination { get { return hasTarget ? target : transform.position; } set { SetDestination(value); } }
         /// <summary>Distance left to the destination over the ground; 0 with none.</summary>
         public float remainingDistance
@@ -81,8 +78,6 @@ namespace UnityEngine.AI
         }
         public void Stop() { isStopped = true; }
         public void Resume() { isStopped = false; }
-        public void ResetPath() { hasTarget = false; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; return true; }
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) { return path.Straight(transform.position, targetPosition); }
 
         internal override void EngineUpdate(float deltaTime)
@@ -99,8 +94,5 @@ namespace UnityEngine.AI
         internal override void OnCloned() { hasTarget = false; }
     }
 
-    public class NavMeshObstacle : Behaviour
-    {
-        public bool carving;
-    }
+    public class NavMeshObstacle : Behaviour { }
 }

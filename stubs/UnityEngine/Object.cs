@@ -24,7 +24,6 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-        public int GetInstanceID() { return base.GetHashCode(); }
 
         public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null, true); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation, null, true); }
@@ -38,7 +37,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -188,11 +186,6 @@ namespace UnityEngine
                 if (go.tagName == tag && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.objects.FindAll(go => go.tagName == tag && go.activeInHierarchy).ToArray();
-        }
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.objects.ToArray())
@@ -267,9 +260,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { Engine.StopCoroutines(this, r => true); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { target = this, methodName = methodName, time = Engine.time + time }); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == (object)this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == (object)this && i.methodName == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.target == (object)this && i.methodName == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -116,10 +116,7 @@ namespace UnityEngine
     }
 
     /// <summary>Without meshes, bounded by a unit box scaled by its transform.</summary>
-    public class MeshCollider : Collider
-    {
-        public bool convex;
-    }
+    public class MeshCollider : Collider { }
 
     public class WheelCollider : Collider
     {
