@@ -33,7 +33,6 @@ namespace HedgehogTeam.EasyTouch {
 
 		private bool touching;
 		private float touchTime;
-		private Vector2 startPosition;
 		private GameObject startPicked;
 
 		void Awake () {
@@ -108,7 +107,6 @@ namespace HedgehogTeam.EasyTouch {
 			if (Input.GetMouseButtonDown (0)) {
 				touching = true;
 				touchTime = 0f;
-				startPosition = point;
 				startPicked = PickObject (point);
 			} else if (touching) {
 				touchTime += Time.unscaledDeltaTime;
@@ -118,9 +116,6 @@ namespace HedgehogTeam.EasyTouch {
 				touching = false;
 				if (touchTime <= maxTapTime) {
 					Gesture gesture = new Gesture ();
-					gesture.startPosition = startPosition;
-					gesture.position = point;
-					gesture.actionTime = touchTime;
 					gesture.pickedObject = autoUpdatePickedObject ? PickObject (point) : startPicked;
 					if (On_SimpleTap != null)
 						On_SimpleTap (gesture);

@@ -27,9 +27,6 @@ namespace UnityEngine
         internal static int sceneIndex = -1;
         internal static string sceneName = "";
 
-        /// <summary>Exceptions thrown by scripts during messages and coroutines; Unity logs them and goes on.</summary>
-        public static readonly List<Exception> Exceptions = new List<Exception>();
-
         internal class Routine
         {
             public MonoBehaviour owner;
@@ -86,7 +83,6 @@ namespace UnityEngine
             invokes.Clear();
             destroyQueue.Clear();
             scenes.Clear();
-            Exceptions.Clear();
             pendingScene = -2;
             pendingOperation = null;
             time = unscaledTime = fixedAccumulator = 0;
@@ -284,11 +280,8 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void Report(Exception e)
-        {
-            Exceptions.Add(e);
-            Debug.LogException(e);
-        }
+        // A script's exception is logged and play goes on, as in Unity.
+        internal static void Report(Exception e) { Debug.LogException(e); }
 
         // ---- coroutines and Invoke ----
 
