@@ -13,7 +13,7 @@ public static class Program
         if (string.IsNullOrEmpty(WWW.baseAddress)) WWW.baseAddress = StandInWebServer.Start();
         Scenes.Start();
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;

@@ -206,7 +206,8 @@ public static class Scenes
         ui.gameOverUI = Make("GameOver", canvas, false);
         ui.gameOverUI.AddComponent<AudioSource>();
         ui.gameOverUI.AddComponent<GameOverUI>().ref_loading = Make("Loading", ui.gameOverUI.transform, false);
-        Make("Pause", canvas, false).AddComponent<PauseUI>();
+        ui.pauseUI = Make("Pause", canvas, false);
+        ui.pauseUI.AddComponent<PauseUI>();
         return ui;
     }
 

@@ -8,12 +8,14 @@ public class BulletCS : MonoBehaviour
 	private float		lifetime;
 
 	public float		maxLifetime		= 5;
+	public float		speed			= 40;
 	public GameObject	HitEffect;
 
 	public void			Init(GunCS gun)
 	{
 		this.gun		= gun;
 		this.lifetime	= 0f;
+		GetComponent<Rigidbody>().velocity = transform.forward * speed;
 	}
 
 	void				FixedUpdate()

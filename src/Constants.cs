@@ -83,13 +83,9 @@ public static class Constants
         PlayerPrefs.SetInt("TotalCash", temp);
     }
 
-    /// <summary>
-    /// Reads and writes the same "TotalCash" key as the cash methods, so score and cash share one
-    /// stored value.
-    /// </summary>
     public static int GetTotalScore()
     {
-        return PlayerPrefs.GetInt("TotalCash");
+        return PlayerPrefs.GetInt("TotalScore");
     }
 
     /// <summary>
@@ -103,7 +99,7 @@ public static class Constants
         {
             temp = 0;
         }
-        PlayerPrefs.SetInt("TotalCash", temp);
+        PlayerPrefs.SetInt("TotalScore", temp);
     }
 
 }

@@ -116,10 +116,7 @@ public class GameSceneController : MonoBehaviour
 		if (this.MP[this.levelNo].GetA() != 0)
 		{
 			num = this.MP[this.levelNo].GetA();
-			int num2 = this.EnemyInstantiate(num, wayPointIndex);
-			// Only the last enemy spawned receives the behaviour, since enemyObj is overwritten in
-			// the loop.
-			this.enemyObj.GetComponent<EnemyController>().SetBehavior("A");
+			int num2 = this.EnemyInstantiate(num, wayPointIndex, "A");
 			// Subtracting the spawned count brings this type's counter to 0, so the next call
 			// moves on to the next type.
 			this.MP[this.levelNo].SetA(-num2);
@@ -128,32 +125,28 @@ public class GameSceneController : MonoBehaviour
 		else if (this.MP[this.levelNo].GetB() != 0)
 		{
 			num = this.MP[this.levelNo].GetB();
-			int num3 = this.EnemyInstantiate(num, wayPointIndex);
-			this.enemyObj.GetComponent<EnemyController>().SetBehavior("B");
+			int num3 = this.EnemyInstantiate(num, wayPointIndex, "B");
 			this.MP[this.levelNo].SetB(-num3);
 			this.enemyWaveCount = num3;
 		}
 		else if (this.MP[this.levelNo].GetC() != 0)
 		{
 			num = this.MP[this.levelNo].GetC();
-			int num4 = this.EnemyInstantiate(num, wayPointIndex);
-			this.enemyObj.GetComponent<EnemyController>().SetBehavior("C");
+			int num4 = this.EnemyInstantiate(num, wayPointIndex, "C");
 			this.MP[this.levelNo].SetC(-num4);
 			this.enemyWaveCount = num4;
 		}
 		else if (this.MP[this.levelNo].GetD() != 0)
 		{
 			num = this.MP[this.levelNo].GetD();
-			int num5 = this.EnemyInstantiate(num, wayPointIndex);
-			this.enemyObj.GetComponent<EnemyController>().SetBehavior("D");
+			int num5 = this.EnemyInstantiate(num, wayPointIndex, "D");
 			this.MP[this.levelNo].SetD(-num5);
 			this.enemyWaveCount = num5;
 		}
 		else if (this.MP[this.levelNo].GetE() != 0)
 		{
 			num = this.MP[this.levelNo].GetE();
-			int num6 = this.EnemyInstantiate(num, wayPointIndex);
-			this.enemyObj.GetComponent<EnemyController>().SetBehavior("E");
+			int num6 = this.EnemyInstantiate(num, wayPointIndex, "E");
 			this.MP[this.levelNo].SetE(-num6);
 			this.enemyWaveCount = num6;
 		}
@@ -172,7 +165,7 @@ public class GameSceneController : MonoBehaviour
         this.uiManager.GameCompleted();
     }
 
-    private int EnemyInstantiate(int numEnemy, int wayPointIndex)
+    private int EnemyInstantiate(int numEnemy, int wayPointIndex, string wave)
 	{
 		int num = 0;
 		int iCount = 0;
@@ -190,6 +183,7 @@ public class GameSceneController : MonoBehaviour
 			// Replaces the waypoint offset from the prefab so the AI drives on from its spawn
 			// point.
 			this.rccAICarController.currentWaypoint = wayPointIndex + i + iCount;
+			this.enemyObj.GetComponent<EnemyController>().SetBehavior(wave);
 
 			num++;
 		}

@@ -717,9 +717,8 @@ public class Gangster : MonoBehaviour
         if (!isDead)
             totalHealth -= dmg;
 
-		// Health exactly 0 does not count as dead; only a value below 0 triggers death. After
-		// death isDead blocks further subtraction.
-		if (totalHealth < 0)
+		// After death isDead blocks further subtraction.
+		if (totalHealth <= 0 && !isDead)
 		{
 			totalHealth = 0;
 

@@ -23,8 +23,7 @@ public class GenericPopUp : MonoBehaviour
 
 	private void Sound(AudioClip aud)
 	{
-		// Sound plays only when the "Sounds" preference holds exactly the string "True".
-		if (PlayerPrefs.GetString("Sounds").Equals("True"))
+		if (Constants.isSoundOn())
 		{
 			GetComponent<AudioSource>().PlayOneShot(aud);
 		}

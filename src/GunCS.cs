@@ -176,6 +176,7 @@ public class GunCS : MonoBehaviour {
         if (Time.time - lastShotTime >= shotInterval) {
 			lastShotTime		= Time.time;
 			if ( unlimitedAmmo || bulletCount > 0) {
+                if (!unlimitedAmmo) bulletCount--;
                 if (shotParticles != null)
                 {
                     shotParticles.Play();

@@ -235,10 +235,10 @@ public class KS_Controller : MonoBehaviour {
     void LerpPlayerScale() {        //Call by external class
         timeSecond += Time.deltaTime;
         player.transform.localScale = Vector3.Lerp(startScale , endScale , timeSecond);
-        // Finishes when the scale equals endScale exactly; timeSecond is never reset here, so a
-        // second run jumps straight to its end.
+        // Finishes when the scale equals endScale exactly.
         if(player.transform.localScale == endScale) {
             lerpPlayerScale = false;
+            timeSecond = 0;
             print("LerpCompted");
         }
     }

@@ -34,9 +34,9 @@ public class KickRayManager : MonoBehaviour
                     if (Hit.collider.GetComponentInParent<RCCCarControllerV2>())
                     {
                         Debug.Log("RCC AI founded...");
-                        // Restarting the coroutine makes a hit that repeats over frames give one
+                        // Closing the kick window makes a hit that repeats over frames give one
                         // pending kick per car.
-                        StopCoroutine("HitsComponent");
+                        IsKick = false;
                         StartCoroutine(HitsComponent(Hit.collider, ray));
                         return;
                     }

@@ -69,9 +69,8 @@ public class LevelCompleteUI : BaseUI
 		this.score = this.cash*10;
 		this.totalScore.text = this.score.ToString();
 
-		// Pickups already call SetTotalCash as they are collected, and they are included in this
-		// amount too.
-		Constants.SetTotalCash(this.cash);
+		// Pickups were credited as they were collected.
+		Constants.SetTotalCash(this.cash - this.uiManager.TotalCashEarn);
 		Constants.SetTotalScore(this.score);
 	}
 

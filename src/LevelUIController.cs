@@ -15,13 +15,11 @@ public class LevelUIController : MonoBehaviour {
 
    
 
-    /// <summary>
-    /// Never refreshed from GameController here, so only the first stage starts unlocked.
-    /// </summary>
     int unlockedLevels = 1;
 	
     void Start()
     {
+        unlockedLevels = Singleton<GameController>.Instance.GetUnlockLevels();
         StartCoroutine(InstantiateStages());
         print("uk : Level Selection");
     }

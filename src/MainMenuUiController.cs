@@ -101,6 +101,11 @@ public class MainMenuUiController : MonoBehaviour
         StartCoroutine(waitforSound(10));
     }
 
+    public void ExitYesButton()
+    {
+        Application.Quit();
+    }
+
     public void ExitNoButton()
     {
         StopCoroutine("waitforSound");
@@ -303,6 +308,13 @@ public class MainMenuUiController : MonoBehaviour
 
 
                 moreGames.SetActive(true);
+                CanvasGroup cg = moreGames.GetComponent<CanvasGroup>();
+                if (cg)
+                {
+                    cg.alpha = 1;
+                    cg.interactable = true;
+                    cg.blocksRaycasts = true;
+                }
 
                 if (AdsManager.Instance)
                 {

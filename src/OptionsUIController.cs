@@ -29,8 +29,7 @@ public class OptionsUIController : MonoBehaviour {
     void Start()
     {
         setBtns ();
-        // Resets to BUTTON after setBtns, without reading the stored control mode.
-        counter = 0;
+        InitCarControlLbl();
     }
 
     /// <summary>

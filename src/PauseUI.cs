@@ -9,7 +9,7 @@ public class PauseUI : BaseUI
 	// resume the game
 	public void Resume()
 	{   
-		// Restores normal time; pausing is assumed to have set it to 0.
+		// Restores normal time after UIManager.Pause set it to 0.
 		Time.timeScale = 1f;
 		base.gameObject.SetActive(false);
 	}

@@ -62,8 +62,7 @@ public class PlayerCtrl : MonoBehaviour {
         if(!isDead)
             totalHealth -= dmg;
 
-        // Death triggers only once health drops below zero; exactly zero leaves the player alive.
-        if(totalHealth < 0)
+        if(totalHealth <= 0 && !isDead)
         {
             totalHealth = 0;
             isDead = true;

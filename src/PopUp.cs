@@ -42,11 +42,12 @@ public class PopUp : MonoBehaviour
 
 	private void WatchVedioCallBack(RewardVideoResults result, RewardType type, int rewardAmount)
 	{
-		// The handler unsubscribes only after a completed cash reward. Other results leave it
-		// subscribed.
+		AdsManager.Instance.OnRewardedVideoCallBack -= WatchVedioCallBack;
 		if (result.Equals(RewardVideoResults.Completed) && type.Equals(RewardType.Cash))
 		{
-			AdsManager.Instance.OnRewardedVideoCallBack -= WatchVedioCallBack;
+			Constants.SetTotalCash(rewardAmount);
+			UIUpdate();
+			closePopUp();
 		}
 	}
 

@@ -22,6 +22,7 @@ public class UIManager : MonoBehaviour
 
     public GameObject levelCompleteUI;
     public GameObject gameOverUI;
+    public GameObject pauseUI;
 
     public GameObject[] tutorialSteps;
 
@@ -62,6 +63,12 @@ public class UIManager : MonoBehaviour
     public void GameOver()
     {
         gameOverUI.SetActive(true);
+    }
+
+    public void Pause()
+    {
+        Time.timeScale = 0f;
+        pauseUI.SetActive(true);
     }
 
     public void setCarPicker(bool show)

@@ -93,8 +93,8 @@ public class CombatTests : GameTest
     {
         StartGame();
         PlayerCtrl player = null;
-        Gangster thug = null;
-        Engine.Build(() => { Hud(); player = Scenes.Player(); thug = Thug(new Vector3(0f, 0f, 1.1f), Gangster.Role.Gangster, "Normal"); });
+        Gangster thug = null, far = null;
+        Engine.Build(() => { Hud(); player = Scenes.Player(); thug = Thug(new Vector3(0f, 0f, 1.1f), Gangster.Role.Gangster, "Normal"); far = Thug(new Vector3(15f, 0f, -2.9f), Gangster.Role.Gangster, "Normal"); });
         Engine.Run(0.5f);
         player.punch(true);
         player.PunchRightEventActive();
@@ -104,12 +104,19 @@ public class CombatTests : GameTest
         Assert.True(thug.Alerted);
         Assert.Contains(Singleton<GameController>.Instance.GetComponent<AudioSource>().played, c => c.name == "Punch");
         Assert.Contains(player.GetComponent<AudioSource>().played, c => c.name == "Hit");
+        player.transform.position = new Vector3(0f, 0f, -2.9f);
         player.SwitchMyWeapon(1, 1);
         player.shoot(true);
         Engine.Frame();
         player.shoot(false);
         Engine.Run(0.5f);
         Assert.Equal(70f, thug.totalHealth);
+        player.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        player.shoot(true);
+        Engine.Frame();
+        player.shoot(false);
+        Engine.Run(0.5f);
+        Assert.Equal(90f, far.totalHealth);
         Assert.Empty(Object.FindObjectsOfType<BulletCS>());
     }
 
@@ -133,7 +140,7 @@ public class CombatTests : GameTest
         player.GetComponent<KickRayManager>().SetKickActive();
         Engine.Run(0.5f);
         Assert.False(car.GetComponent<RCCCarControllerV2>().enabled);
-        Assert.True(car.transform.position.x < -4f);
+        Assert.InRange(car.transform.position.x, -8f, -4f);
         player.ShowJumpCrack();
         Assert.True(near.isDead);
         Assert.False(far.isDead);
@@ -348,7 +355,7 @@ public class CombatTests : GameTest
 public class CombatFaultTests : GameTest
 {
     [Fact]
-    public void PlayerDiesOnlyBelowZeroAndIgnoresDamageAfterDeath()
+    public void PlayerDiesAtZeroAndIgnoresDamageAfterDeath()
     {
         StartGame();
         PlayerCtrl player = null;
@@ -356,10 +363,7 @@ public class CombatFaultTests : GameTest
         Engine.Frame();
         GameObject gameOver = Object.FindObjectOfType<UIManager>().gameOverUI;
         player.Damage(100f);
-        Assert.False(player.isDead);
-        Assert.False(gameOver.activeSelf);
         Assert.Equal(0f, player.healthBar.fillAmount);
-        player.Damage(1f);
         Assert.True(player.isDead);
         Assert.True(gameOver.activeSelf);
         gameOver.SetActive(false);
@@ -369,17 +373,18 @@ public class CombatFaultTests : GameTest
     }
 
     [Fact]
-    public void GangsterDiesOnlyBelowZeroAndIsCountedOnce()
+    public void GangsterDiesAtZeroAndIsCountedOnce()
     {
         StartGame();
         LevelController level = null;
         Gangster thug = null;
         Engine.Build(() => { level = CombatTests.Hud(); Scenes.Player(); thug = CombatTests.Thug(new Vector3(0f, 0f, 10f), Gangster.Role.Gangster, "Normal"); });
         Engine.Frame();
-        thug.Damage(100f);
+        thug.Damage(60f);
         Assert.Equal(0, level.gangsterKilled);
         Assert.True(thug.Alerted);
-        thug.Damage(1f);
+        thug.Damage(40f);
+        Assert.Equal(1, level.gangsterKilled);
         thug.Damage(50f);
         Assert.Equal(1, level.gangsterKilled);
         Assert.Equal(0f, thug.totalHealth);
@@ -421,19 +426,16 @@ public class CombatFaultTests : GameTest
         {
             CombatTests.Hud();
             player = Scenes.Player();
-            player.gun.Weapons[2]._BulletCount = 0;
-            player.gun.Weapons[2]._EmptySound = new AudioClip { name = "Empty" };
+            player.gun.Weapons[1]._BulletCount = 3;
+            player.gun.Weapons[1]._EmptySound = new AudioClip { name = "Empty" };
         });
         Engine.Frame();
         List<AudioClip> played = player.GetComponent<AudioSource>().played;
         player.SwitchMyWeapon(1, 1);
         player.shoot(true);
-        Engine.Run(1f);
-        Assert.InRange(played.Count(c => c.name == "PistolShot"), 4, 5);
-        player.SwitchMyWeapon(2, 2);
-        Engine.Run(1f);
-        Assert.Equal(0, played.Count(c => c.name == "RifleShot"));
-        Assert.InRange(played.Count(c => c.name == "Empty"), 4, 5);
+        Engine.Run(2f);
+        Assert.Equal(3, played.Count(c => c.name == "PistolShot"));
+        Assert.InRange(played.Count(c => c.name == "Empty"), 6, 7);
     }
 
     [Fact]

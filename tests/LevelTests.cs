@@ -136,7 +136,9 @@ public class LevelTests : GameTest
         ks.ExitFromCar();
         Engine.Run(0.2f);
         animation.IncreasePlayerScale();
-        Engine.Run(4.2f);
+        Engine.Run(0.5f);
+        Assert.InRange(ks.player.transform.localScale.x, 0.8f, 0.9f);
+        Engine.Run(3.7f);
         Assert.Equal(EnterExitController.PlayerState.Default, door.playerState);
         Assert.True(ks.player.GetComponent<PlayerCtrl>().enabled);
         Assert.False(car.canControl);
@@ -322,6 +324,7 @@ public class LevelTests : GameTest
         Enemy(Gangster.Role.Civilian).Damage(10f);
         Enemy(Gangster.Role.Gangster).Damage(10f);
         ui.TotalCashEarn = 50;
+        Constants.SetTotalCash(50);
         ui.GameCompleted();
         Engine.Frame();
         LevelCompleteUI complete = ui.levelCompleteUI.GetComponent<LevelCompleteUI>();
@@ -330,6 +333,8 @@ public class LevelTests : GameTest
         Assert.Equal("2", complete.totalKills.text);
         Assert.Equal("270", complete.totalCash.text);
         Assert.Equal("2700", complete.totalScore.text);
+        Assert.Equal(270, Constants.GetTotalCash());
+        Assert.Equal(2700, Constants.GetTotalScore());
 
         complete.NextLevel();
         Engine.Frame();
@@ -337,8 +342,9 @@ public class LevelTests : GameTest
         ui = Find<UIManager>();
         Assert.False(ui.levelCompleteUI.activeSelf);
         PauseUI pause = ui.transform.Find("Pause").GetComponent<PauseUI>();
-        pause.gameObject.SetActive(true);
-        Time.timeScale = 0f;
+        ui.Pause();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(pause.gameObject.activeSelf);
         pause.Resume();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(pause.gameObject.activeSelf);

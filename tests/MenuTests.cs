@@ -42,18 +42,20 @@ public class MenuTests : GameTest
     [Fact]
     public void CarControlArrowsStoreTheMode()
     {
+        PlayerPrefs.SetInt("WhichCarControlSelect", 1);
         StartGame();
         OptionsUIController options = OpenSettings(Object.FindObjectOfType<MainMenuUiController>());
-        options.RightArrowClick();
-        Assert.Equal(1, PlayerPrefs.GetInt("WhichCarControlSelect"));
         Assert.Equal("TILT", options.carControl_lbl.text);
         options.RightArrowClick();
         Assert.Equal(0, PlayerPrefs.GetInt("WhichCarControlSelect"));
         Assert.Equal("BUTTON", options.carControl_lbl.text);
-        options.LeftArrowClick();
+        options.RightArrowClick();
         Assert.Equal(1, PlayerPrefs.GetInt("WhichCarControlSelect"));
+        Assert.Equal("TILT", options.carControl_lbl.text);
         options.LeftArrowClick();
-        Assert.Equal("BUTTON", options.carControl_lbl.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("WhichCarControlSelect"));
+        options.LeftArrowClick();
+        Assert.Equal("TILT", options.carControl_lbl.text);
     }
 
     [Fact]
@@ -69,6 +71,8 @@ public class MenuTests : GameTest
         menu.ExitNoButton();
         Engine.Run(1.1f);
         Assert.False(menu.ExitUI.activeSelf);
+        menu.ExitYesButton();
+        Assert.True(Engine.quitRequested);
         menu.SpinPressed();
         Engine.Run(1.1f);
         Assert.True(ui.backSpin.activeSelf);
@@ -87,6 +91,10 @@ public class MenuTests : GameTest
         Engine.Run(1.1f);
         Assert.Equal(0f, menu.moreGames.GetComponent<CanvasGroup>().alpha);
         Assert.False(menu.moreGames.GetComponent<CanvasGroup>().interactable);
+        menu.ShowMoreGamesButton();
+        Engine.Run(1.1f);
+        Assert.Equal(1f, menu.moreGames.GetComponent<CanvasGroup>().alpha);
+        Assert.True(menu.moreGames.GetComponent<CanvasGroup>().blocksRaycasts);
 
         AdsManager.Instance.nextRewardedVideoResult = RewardVideoResults.Completed;
         menu.ShowFreeCashButton();
@@ -208,6 +216,17 @@ public class MenuTests : GameTest
         won.PopUpAction();
         Engine.Run(0.3f);
         Assert.Null(Object.FindObjectOfType<PopUp>());
+
+        PopUp video = Object.Instantiate(menu.popUp).GetComponent<PopUp>();
+        video.setPopUp("FREE CASH", "Watch a video", "watch", "watch_video");
+        Engine.Frame();
+        video.PopUpAction();
+        AdsManager.Instance.nextRewardedVideoResult = RewardVideoResults.Completed;
+        video.PopUpAction();
+        Assert.Equal(cash + 100, Constants.GetTotalCash());
+        Assert.Equal((cash + 100).ToString(), Object.FindObjectOfType<TopBarUI>().totalCash.text);
+        Engine.Run(0.3f);
+        Assert.True(video == null);
     }
 
     [Fact]
@@ -223,9 +242,11 @@ public class MenuTests : GameTest
                 popUps[i].title = Scenes.Make("Title", go.transform).AddComponent<Text>();
                 popUps[i].msg = Scenes.Make("Message", go.transform).AddComponent<Text>();
                 popUps[i].buttonText = Scenes.Make("ButtonText", go.transform).AddComponent<Text>();
+                popUps[i].popupSound = new AudioClip();
             }
         });
         Engine.Frame();
+        Assert.Single(popUps[0].GetComponent<AudioSource>().played);
         popUps[0].setPopUp("PRIVACY POLICY", "Do you agree?", "OK", "ok");
         popUps[0].PopUpAction();
         Assert.False(PlayerPrefs.HasKey("PolicyAgreed"));
@@ -240,6 +261,7 @@ public class MenuTests : GameTest
     public void LevelScreenLocksStagesAndPlayLoadsTheLevel()
     {
         Engine.RegisterScene("PlayScene", () => { });
+        PlayerPrefs.SetInt("1_", 2);
         LevelUIController levels = null;
         Engine.Build(() =>
         {
@@ -252,8 +274,10 @@ public class MenuTests : GameTest
         Engine.Frame();
         Assert.False(levels.stagesArray[0].activeSelf);
         Assert.True(levels.stagesArray[0].transform.parent.GetComponent<Button>().interactable);
-        Assert.True(levels.stagesArray[1].activeSelf);
-        Assert.False(levels.stagesArray[1].transform.parent.GetComponent<Button>().interactable);
+        Assert.False(levels.stagesArray[1].activeSelf);
+        Assert.True(levels.stagesArray[1].transform.parent.GetComponent<Button>().interactable);
+        Assert.True(levels.stagesArray[2].activeSelf);
+        Assert.False(levels.stagesArray[2].transform.parent.GetComponent<Button>().interactable);
         levels.Play();
         Assert.True(levels.loadingPanel.activeSelf);
         Engine.Run(0.12f);

@@ -416,20 +416,22 @@ public class VehicleFaultTests : GameTest
         Engine.LoadScene("GamePlayScene");
         Engine.Frame();
         GameSceneController scene = FindObjectOfType<GameSceneController>();
-        scene.MP[0].SetC(1);
+        scene.MP[0].SetC(2);
         scene.MP[0].SetD(1);
         scene.MP[0].SetE(1);
         var waves = new System.Collections.Generic.List<string>();
         for (int i = 0; i < 5; i++)
         {
             scene.GenerateEnemy(0);
-            EnemyController enemy = FindObjectsOfType<EnemyController>().Single(e => !e.destroyer.enabled);
-            waves.Add(enemy.selectedType + " " + enemy.destroyer.CashPrice);
-            enemy.TakeDamage(3);
+            foreach (EnemyController enemy in FindObjectsOfType<EnemyController>().Where(e => !e.destroyer.enabled).ToArray())
+            {
+                waves.Add(enemy.selectedType + " " + enemy.destroyer.CashPrice);
+                enemy.TakeDamage(3);
+            }
             Engine.Frame();
         }
-        Assert.Equal(new[] { "EnemyWithCar 100", "EnemyWithGun 200", "EnemyWithMissile 300", "EnemyWithGrenade 400", "EnemyWithMine 500" }, waves);
-        Assert.Equal(1500, FindObjectOfType<UIManager>().TotalCashEarn);
+        Assert.Equal(new[] { "EnemyWithCar 100", "EnemyWithGun 200", "EnemyWithMissile 300", "EnemyWithMissile 300", "EnemyWithGrenade 400", "EnemyWithMine 500" }, waves);
+        Assert.Equal(1800, FindObjectOfType<UIManager>().TotalCashEarn);
         Assert.True(Singleton<GameController>.Instance.isGameCompleted);
     }
 

@@ -27,6 +27,9 @@ namespace UnityEngine
         internal static int sceneIndex = -1;
         internal static string sceneName = "";
 
+        /// <summary>Set by Application.Quit: the player asked the game to end.</summary>
+        public static bool quitRequested { get; internal set; }
+
         internal class Routine
         {
             public MonoBehaviour owner;
@@ -96,6 +99,7 @@ namespace UnityEngine
             Physics.Clear();
             Social.Active = null;
             RenderSettings.skybox = null;
+            quitRequested = false;
         }
 
         // ---- scenes ----

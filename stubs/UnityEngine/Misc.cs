@@ -92,6 +92,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
         public static AsyncOperation LoadLevelAsync(int index) { return Engine.RequestLoad(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
+        public static void Quit() { Engine.quitRequested = true; }
     }
 
     public class YieldInstruction { }
