@@ -52,11 +52,11 @@ public class CameraCustomControls : MonoBehaviour
 
             // Each scroll step moves 5 units, kept within 3 to 15.
             distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, distanceMin, distanceMax);
-            // A blocked line shortens distance by the hit distance. A clear line grows it by 1 per
+            // A blocked line sets distance to the hit distance. A clear line grows it by 1 per
             // frame, and the clamp on the next frame bounds both.
             if (Physics.Linecast(target.position, transform.position, out hit))
             {
-                distance -= hit.distance;
+                distance = hit.distance;
                 print("This nis");
             }
             else

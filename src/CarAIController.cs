@@ -58,6 +58,7 @@ public class CarAIController : MonoBehaviour {
 		carControl = CarControl.AiDriving;
 			wayPointsLenght = path.waypoints.Length;
 		currentIndex = 0;
+		pause = false;
 		agent.enabled = true;
 			AgentSetDestination ();
 		setAgentSpeed ();
@@ -65,8 +66,9 @@ public class CarAIController : MonoBehaviour {
 		print ("start call");
 	}
 	void Update () {
-		// The next waypoint is requested once the car is within 1 unit of its current target.
-		if(agent.enabled && agent.remainingDistance < 1){
+		// The next waypoint is requested once the car is within 1 unit of its current target and
+		// the path to it is computed.
+		if(agent.enabled && !agent.pathPending && agent.remainingDistance < 1){
 			AgentSetDestination ();
 		}
 	}
@@ -116,7 +118,7 @@ public class CarAIController : MonoBehaviour {
 	IEnumerator ResumeCar (float resumeTime) {
 		yield return new WaitForSeconds (resumeTime);
 		// The car resumes only if nothing took control during the wait. Otherwise the car is left
-		// as is and pause stays set.
+		// as is and pause stays set until the AI is started again.
 		if (carControl.Equals (CarControl.Non)) {
 			carControl = CarControl.AiDriving;
 			foreach (TweenRotation wheel in carComponents.wheelRotation) {
@@ -214,6 +216,7 @@ public class CarAIController : MonoBehaviour {
 		} else {
 			agentObstacle.enabled = false;
 			carController.enabled = false;
+			carComponents.meshCollider.enabled = false;
 			foreach (GameObject CarWheels in carComponents.CarWheels) {
 				CarWheels.GetComponent<RCCWheelCollider> ().enabled = false;
 				CarWheels.GetComponent<WheelCollider> ().enabled = false;

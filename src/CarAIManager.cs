@@ -55,13 +55,14 @@ public class CarAIManager : MonoBehaviour {
 		// them.
 		if (Input.GetKeyDown (KeyCode.RightShift)) {
 			StopAICar ();
-		} else if(Input.GetKeyDown (KeyCode.LeftShift)){
+		} else if(Input.GetKeyDown (KeyCode.LeftShift) && isAICar && carControl.Equals (CarControl.Non)){
 			StartAICar ();
 		}
 	}
 
 	public void StartAICar () {
 		carControl = CarControl.AiDriving;
+		pause = false;
 		CarComponents (false);
 			// hoMove is added if it is missing, so the object does not need it in advance.
 			// pathManger must be set.
@@ -127,9 +128,8 @@ public class CarAIManager : MonoBehaviour {
 	}
 	IEnumerator ResumeCar (float resumeTime) {
 		yield return new WaitForSeconds (resumeTime);
-		// The car resumes whenever hoMove exists, whatever the control state became during the
-		// wait.
-		if (carHoMove) {
+		// The car resumes only if nothing took control during the wait.
+		if (carHoMove && carControl.Equals (CarControl.Non)) {
 			carControl = CarControl.AiDriving;
 			foreach (TweenRotation wheel in carComponents.wheelRotation) {
 				wheel.enabled = true;
@@ -156,8 +156,8 @@ public class CarAIManager : MonoBehaviour {
 		} else if (collision.gameObject.tag.Equals ("Car") || collision.gameObject.tag.Equals ("Enemy")) {
 			if (collision.gameObject.tag.Equals ("Car")) {
 				CarAIManager carHit = collision.gameObject.GetComponent<CarAIManager> ();
-				// When an AI car hits a Car, the car that was hit pauses, not this one.
-				if (carControl.Equals (CarControl.AiDriving)) {
+				// When an AI car hits an AI-driven Car, the car that was hit pauses, not this one.
+				if (carControl.Equals (CarControl.AiDriving) && carHit && carHit.carControl.Equals (CarControl.AiDriving)) {
 					carHit.PauseCar ();
 				}
 

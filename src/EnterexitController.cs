@@ -200,11 +200,11 @@ public class EnterExitController : MonoBehaviour {
         if (playerState.Equals(PlayerState.InCar))
         {
             StopCoroutine("DoorOpenClose");
-            StartCoroutine(DoorOpenClose());
+            StartCoroutine("DoorOpenClose");
             // A pending state change from entering is stopped so it can't apply InCar after this
             // exit.
             StopCoroutine("ChangeState");
-            StartCoroutine(ChangeState(4f));
+            StartCoroutine("ChangeState", 4f);
             playerState = PlayerState.Exit;
             Singleton<GameController>.Instance._playerController.MyPlayer.PlayerExitCar();
             Singleton<GameController>.Instance.myController.CarControlls(false);
@@ -218,9 +218,9 @@ public class EnterExitController : MonoBehaviour {
         moveTime += Time.deltaTime * 2f;
         Singleton<GameController>.Instance.myController.player.transform.position = Vector3.Lerp(startPos, endPos, moveTime);
         Singleton<GameController>.Instance.myController.player.transform.rotation = Quaternion.Lerp(startRotation, endRotation, moveTime);
-        // Lerp clamps its factor at 1, so the position lands on endPos exactly once moveTime
-        // reaches 1; Vector3.Equals is an exact compare, so nothing before that counts.
-        if (Singleton<GameController>.Instance.myController.player.transform.position.Equals(endPos))
+        // Lerp clamps its factor at 1, so the position lands on endPos, within rounding, once
+        // moveTime reaches 1.
+        if (Vector3.Distance(Singleton<GameController>.Instance.myController.player.transform.position, endPos) < 0.01f)
         {
             // Switching to InCar here stops Update from calling this again, so the door and the
             // state change below start only once.
@@ -228,11 +228,11 @@ public class EnterExitController : MonoBehaviour {
             anim.applyRootMotion = true;
             Singleton<GameController>.Instance._playerController.MyPlayer.PlayerEnterCar();
             StopCoroutine("DoorOpenClose");
-            StartCoroutine(DoorOpenClose());
+            StartCoroutine("DoorOpenClose");
             StopCoroutine("ChangeState");
             // The 4 second wait covers the door and get-in animation before car controls are
             // handed to the player.
-            StartCoroutine(ChangeState(4f));
+            StartCoroutine("ChangeState", 4f);
             print("enterplayer");
         }
     }

@@ -26,6 +26,7 @@ public class PoliceControlRoom : MonoBehaviour {
     void SelectInspector()
     {
         distance = 2000f;
+        actionPolice = null;
         foreach (PoliceCar policeCar in policeCars)
         {
             if (!policeCar.inMission)
@@ -43,6 +44,7 @@ public class PoliceControlRoom : MonoBehaviour {
                 }
             }
         }
+        if (!actionPolice) return;
         actionPolice.gameObject.SetActive(true);
         policeInAction = true;
 

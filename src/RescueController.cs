@@ -53,7 +53,7 @@ public class RescueController : MonoBehaviour {
             MoveAtEnterPoint();
         }
         else
-        if (isRescue == false && agent.enabled && agent.remainingDistance < 1f)
+        if (isRescue == false && agent.enabled && agent.hasPath && !agent.pathPending && agent.remainingDistance < 1f)
         {
             agent.enabled = false;
             NowEnterInCar();
@@ -121,7 +121,7 @@ public class RescueController : MonoBehaviour {
         gameObject.transform.position = Vector3.Lerp(startPos, endPos, moveTime);
         gameObject.transform.rotation = Quaternion.Lerp(startRotation, endRotation, moveTime);
 
-        if (gameObject.transform.position.Equals(endPos))
+        if (Vector3.Distance(gameObject.transform.position, endPos) < 0.01f)
         {
             rescueState = RescueState.InCar;
             EnterAnimation();
@@ -129,9 +129,9 @@ public class RescueController : MonoBehaviour {
             transform.parent = Singleton<GameController>.Instance.myController.rccController.transform;
 
             StopCoroutine("DoorOpenClose");
-            StartCoroutine(DoorOpenClose());
+            StartCoroutine("DoorOpenClose");
             StopCoroutine("ChangeState");
-            StartCoroutine(ChangeState(4f));
+            StartCoroutine("ChangeState", 4f);
             print("enterplayer");
         }
     }
@@ -177,9 +177,9 @@ public class RescueController : MonoBehaviour {
         {
             gameObject.transform.parent = null;
             StopCoroutine("DoorOpenClose");
-            StartCoroutine(DoorOpenClose());
+            StartCoroutine("DoorOpenClose");
             StopCoroutine("ChangeState");
-            StartCoroutine(ChangeState(4f));
+            StartCoroutine("ChangeState", 4f);
             rescueState = RescueState.Exit;
             ExitAnimation();
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -199,9 +200,10 @@ public class CombatTests : GameTest
     [Fact]
     public void HoMoveCarLoopsItsPathAndShiftKeysStopAndStartIt()
     {
-        CarAIManager car = null;
+        CarAIManager car = null, parked = null;
         Engine.Build(() =>
         {
+            parked = Body("Parked", "Car", null, new Vector3(20f, 0f, 0f), typeof(RCCCarControllerV2), typeof(Rigidbody)).AddComponent<CarAIManager>();
             GameObject go = Body("Car", "Car", null, Vector3.zero, typeof(RCCCarControllerV2), typeof(MeshCollider));
             car = go.AddComponent<CarAIManager>();
             car.isAICar = true;
@@ -224,6 +226,21 @@ public class CombatTests : GameTest
         Engine.Run(1f);
         Assert.Equal(CarAIManager.CarControl.AiDriving, car.carControl);
         Assert.NotEqual(stopped, car.transform.position);
+        Assert.Equal(CarAIManager.CarControl.Non, parked.carControl);
+        Assert.True(parked.GetComponent<RCCCarControllerV2>().enabled);
+
+        // Taken over while paused: the resume timer leaves it be; back on AI, it hits a car never started.
+        car.PauseCar();
+        car.carControl = CarAIManager.CarControl.PlayerDriving;
+        Engine.Run(31f);
+        Assert.Equal(CarAIManager.CarControl.PlayerDriving, car.carControl);
+        car.StartAICar();
+        parked.transform.position = new Vector3(5f, 0f, 10f);
+        TextWriter console = System.Console.Out;
+        StringWriter log = new StringWriter();
+        System.Console.SetOut(log);
+        try { Engine.Run(7f); } finally { System.Console.SetOut(console); }
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
@@ -451,6 +468,14 @@ public class CombatFaultTests : GameTest
         Assert.Equal(CarAIController.CarControl.AiDriving, car.carControl);
         car.PauseCar();
         Engine.Run(15f);
+        Assert.Equal(CarAIController.CarControl.Non, car.carControl);
+
+        // Taken by the player during the pause; once the AI is restarted, hits pause it again.
+        car.carControl = CarAIController.CarControl.PlayerDriving;
+        Engine.Run(16f);
+        car.carControl = CarAIController.CarControl.Non;
+        car.StartAICar();
+        car.PauseCar();
         Assert.Equal(CarAIController.CarControl.Non, car.carControl);
     }
 

@@ -146,6 +146,16 @@ public class LevelTests : GameTest
         Assert.Equal(ks.player.transform.GetChild(0), camera.playerCar);
         Assert.Equal(1f, ks.player.transform.localScale.x, 3);
         Assert.Null(ks.player.transform.parent);
+
+        // From a spot whose lerp ends a rounding off the enter point; then out again at once.
+        car.transform.position = new Vector3(1.6f, 0f, 10f);
+        ks.player.transform.position = new Vector3(-0.2f, 0f, 9.5f);
+        ks.EnterInCar();
+        Engine.Run(1f);
+        Assert.Equal(EnterExitController.PlayerState.InCar, door.playerState);
+        ks.ExitFromCar();
+        Engine.Run(3.7f);
+        Assert.Equal(EnterExitController.PlayerState.Exit, door.playerState);
     }
 
     [Fact]
@@ -218,15 +228,17 @@ public class LevelTests : GameTest
         level.missionRescue.parkingController = zone;
         door.rescueGameObjects._doorAnim = door.doorAnim;
         door.rescueGameObjects._rescueEnterPoint = Scenes.Make("RescuePoint", door.transform.parent.parent);
-        door.rescueGameObjects._rescueEnterPoint.transform.localPosition = new Vector3(1.5f, 0f, 0f);
+        door.rescueGameObjects._rescueEnterPoint.transform.localPosition = new Vector3(-1.5f, 0f, 0f);
+        // Near the origin, where the friend's lerp ends a rounding off its point.
+        door.transform.parent.parent.position = new Vector3(1.9f, 0f, 10f);
         GameObject friend = Scenes.Make("Friend");
-        friend.transform.position = new Vector3(9f, 0f, 40f);
+        friend.transform.position = new Vector3(-5f, 0f, 40f);
         friend.AddComponent<Animator>();
-        friend.AddComponent<NavMeshAgent>().enabled = false;
+        friend.AddComponent<NavMeshAgent>();
         RescueController rescue = friend.AddComponent<RescueController>();
         rescue.skinMeshRender = friend.AddComponent<SkinnedMeshRenderer>();
 
-        EnterCarAt(ks, new Vector3(3f, 0f, 9f));
+        EnterCarAt(ks, new Vector3(0.4f, 0f, 9f));
         Engine.SetAxis("Vertical", 1f);
         Engine.Run(2f);
         Engine.SetAxis("Vertical", 0f);
@@ -301,6 +313,11 @@ public class LevelTests : GameTest
         }
         room.policeCars[0].inMission = true;
         Engine.Frame();
+        Vector3 at = ks.player.transform.position;
+        ks.player.transform.position = new Vector3(0f, 0f, 3000f);
+        room.Danger();
+        Assert.False(room.policeInAction);
+        ks.player.transform.position = at;
 
         Enemy(Gangster.Role.Civilian).Damage(10f);
         Assert.False(room.policeCars[1].gameObject.activeSelf);

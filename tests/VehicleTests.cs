@@ -317,7 +317,7 @@ public class VehicleTests : GameTest
         wall.size = new Vector3(10f, 10f, 1f);
         wall.transform.position = new Vector3(0f, 0f, -3f);
         Engine.Frame();
-        Assert.InRange(cam.distance, 4f, 5f);
+        Assert.Equal(2.5f, cam.distance, 2);
     }
 
     [Fact]

@@ -65,6 +65,10 @@ namespace UnityEngine.AI
             }
         }
 
+        /// <summary>Paths are computed at once, so none is ever pending.</summary>
+        public bool pathPending => false;
+        public bool hasPath => hasTarget;
+
         public bool SetDestination(Vector3 target)
         {
             if (!isActiveAndEnabled)
