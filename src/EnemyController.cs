@@ -85,7 +85,8 @@ public class EnemyController : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		while (Player == null)
 		{
-			Player = FindObjectOfType<PlayerController>().gameObject;
+			PlayerController playerController = FindObjectOfType<PlayerController>();
+			if (playerController) Player = playerController.gameObject;
 			yield return null;
 			yield return new WaitForSeconds(1f);
 		}

@@ -219,7 +219,7 @@ public class Gangster : MonoBehaviour
 
         // Idle enemies get no patrol coroutine and only react through AttackOnPlayer.
         if (GansgterWeapon != w.Idle)
-            StartCoroutine(move());
+            StartCoroutine("move");
 
     }
 
@@ -394,7 +394,7 @@ public class Gangster : MonoBehaviour
                     {
                         if (Agent.speed != 0)
                         {
-                            StopCoroutine(move());
+                            StopCoroutine("move");
                             Agent.speed = 0;
                             Agent.Stop();
                         }
@@ -403,7 +403,7 @@ public class Gangster : MonoBehaviour
                     {
                         if (Agent.speed != runSpeed)
                         {
-                            StopCoroutine(move());
+                            StopCoroutine("move");
                             Agent.speed = runSpeed;
                             Agent.Resume();
                         }
@@ -445,8 +445,8 @@ public class Gangster : MonoBehaviour
 									Agent.acceleration = 60;
 									Agent.speed = 0;
 									Agent.Stop();
-									StopCoroutine(move());
-									StartCoroutine(move());
+									StopCoroutine("move");
+									StartCoroutine("move");
 								}
 							}
 							else
@@ -487,8 +487,8 @@ public class Gangster : MonoBehaviour
 							if (Agent.destination != CurrTargetObj.transform.position)
 							{
 								currTarget = Vector3.zero;
-								StopCoroutine(move());
-								StartCoroutine(move());
+								StopCoroutine("move");
+								StartCoroutine("move");
 								Agent.SetDestination(CurrTargetObj.transform.position);
 							}
 
@@ -519,8 +519,8 @@ public class Gangster : MonoBehaviour
 								Agent.acceleration = 60;
 								Agent.speed = 0;
 								Agent.Stop();
-								StopCoroutine(move());
-								StartCoroutine(move());
+								StopCoroutine("move");
+								StartCoroutine("move");
 							}
 						}
 						else
@@ -549,8 +549,8 @@ public class Gangster : MonoBehaviour
 						Agent.acceleration = 60;
 						Agent.speed = 0;
 						Agent.Stop();
-						StopCoroutine(move());
-						StartCoroutine(move());
+						StopCoroutine("move");
+						StartCoroutine("move");
 					}
 				}
 				else
@@ -590,8 +590,8 @@ public class Gangster : MonoBehaviour
 					Agent.acceleration = 60;
 					Agent.speed = 0;
 					Agent.Stop();
-					StopCoroutine(move());
-					StartCoroutine(move());
+					StopCoroutine("move");
+					StartCoroutine("move");
 					if (canShoot)
 						canShoot = false;
 				}
@@ -603,7 +603,7 @@ public class Gangster : MonoBehaviour
 
 	public void hitMe()
 	{
-		StopCoroutine(move());
+		StopCoroutine("move");
 		isNearTo = true;
 		canShoot = true;
 	}
@@ -714,8 +714,9 @@ public class Gangster : MonoBehaviour
 
 	public void Damage(float dmg)
 	{
-        if (!isDead)
-            totalHealth -= dmg;
+        if (isDead)
+            return;
+        totalHealth -= dmg;
 
 		// After death isDead blocks further subtraction.
 		if (totalHealth <= 0 && !isDead)
@@ -751,7 +752,7 @@ public class Gangster : MonoBehaviour
 	public void EnemyDead()
 	{
 
-		StopCoroutine(move());
+		StopCoroutine("move");
 		Agent.acceleration = 60;
 		Agent.speed = 0;
 		Agent.Stop();
@@ -826,7 +827,7 @@ public class Gangster : MonoBehaviour
             {
                 if (Anim.GetFloat("MeleeType") != currentSpeed)
                 {
-                    Anim.SetFloat("MeleeType", 0);
+                    Anim.SetFloat("MeleeType", currentSpeed);
                 }
                 if (Anim.GetBool("Melee"))
                 {

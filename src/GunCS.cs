@@ -145,9 +145,8 @@ public class GunCS : MonoBehaviour {
     }
     public void Reload()
     {
-        // The last assignment decides the result: capacity and count both end at old capacity
-        // minus old count. With 25 and 12, both become 13.
-        bulletCapacity = bulletCapacity - bulletCount;
+        // The last assignment decides the result: the gun is refilled to its capacity, which
+        // stays as it is. With 25 and 12, the count becomes 25.
         if (bulletCapacity >= bulletCount)
         {
             bulletCount = bulletCount;

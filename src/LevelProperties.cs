@@ -133,7 +133,7 @@ public class LevelProperties : MonoBehaviour {
         path = new UnityEngine.AI.NavMeshPath();
         int count_outer = 0;
         int tFighters = totalFighters;
-        while (tFighters > 0) {
+        while (tFighters > 0 && count_outer < FighterEnemies.Length) {
             UnityEngine.AI.NavMeshHit hit;
           
             // Retries once per frame until a fully reachable path to the sampled point exists;
@@ -151,11 +151,10 @@ public class LevelProperties : MonoBehaviour {
             while (path.status != UnityEngine.AI.NavMeshPathStatus.PathComplete);
 
 
-            // An entry with Count 0 is never advanced past here, so the loop keeps sampling
-            // without spawning.
+            // An entry with Count 0 is passed over without spawning.
             if (FighterEnemies[count_outer].Count > 0) {
       
-                GameObject fObj = (GameObject)Instantiate(Fighter_Enemy_Prefab, hit.position, Quaternion.Euler(Random.Range(0, 360), 0, Random.Range(0, 360)));
+                GameObject fObj = (GameObject)Instantiate(Fighter_Enemy_Prefab, hit.position, Quaternion.Euler(0, Random.Range(0, 360), 0));
 
                 fObj.name = FighterEnemies[count_outer].Name;
                 // Fighters aim at the on-foot player in fighter mode or the tutorial, and at the
@@ -197,6 +196,8 @@ public class LevelProperties : MonoBehaviour {
                     tFighters = 0;
 
             }
+            else
+                count_outer++;
 
 
         }

@@ -47,9 +47,10 @@ public class WalkingEnemyController : MonoBehaviour
     public void PlayOnPath()
     {
         anim.SetBool("Melee", true);
-        anim.SetFloat("Melee", 0f);
+        anim.SetFloat("MeleeType", 0f);
         _hoMove.SetPath(path);
         _hoMove.StartMove();
+        isStop = false;
     }
     public void StopOnPath()
     {
@@ -71,7 +72,7 @@ public class WalkingEnemyController : MonoBehaviour
         if (isStop)
         {
             StopCoroutine("_PlayAnimation");
-            StartCoroutine(_PlayAnimation("HitPunch"));
+            StartCoroutine("_PlayAnimation", "HitPunch");
             print("hitPunch");
         }
         else

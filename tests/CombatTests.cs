@@ -267,13 +267,14 @@ public class CombatTests : GameTest
     public void GangstersPatrolArmedAndAlertedOnesRunAtThePlayer()
     {
         StartGame();
+        PlayerCtrl player = null;
         Gangster gangster = null, terrorist = null;
         GangsterKillController gangsters = null;
         TerroristKillController terrorists = null;
         Engine.Build(() =>
         {
             Hud();
-            Scenes.Player();
+            player = Scenes.Player();
             gangster = Thug(new Vector3(0f, 0f, 20f), Gangster.Role.Gangster, "Pistol");
             terrorist = Thug(new Vector3(20f, 0f, 0f), Gangster.Role.Terrorist, "Rifle");
             gangsters = Scenes.Make("Gangsters").AddComponent<GangsterKillController>();
@@ -292,6 +293,13 @@ public class CombatTests : GameTest
         Engine.Run(2f);
         Assert.True(gangster.transform.position.magnitude < gangsterAway - 5f);
         Assert.True(terrorist.transform.position.magnitude < terroristAway - 5f);
+        // A target 15 to 30 units off that keeps moving stays the destination.
+        for (int i = 0; i < 30; i++)
+        {
+            player.transform.position = gangster.transform.position + new Vector3(20f + i * 0.1f, 0f, 0f);
+            Engine.Frame();
+            Assert.Equal(player.transform.GetChild(0).position, gangster.Agent.destination);
+        }
     }
 
     [Fact]
@@ -436,6 +444,10 @@ public class CombatFaultTests : GameTest
         Engine.Run(2f);
         Assert.Equal(3, played.Count(c => c.name == "PistolShot"));
         Assert.InRange(played.Count(c => c.name == "Empty"), 6, 7);
+        player.gun.Reload();
+        player.gun.Reload();
+        Engine.Run(1f);
+        Assert.InRange(played.Count(c => c.name == "PistolShot"), 7, 9);
     }
 
     [Fact]

@@ -478,7 +478,7 @@ public class VehicleFaultTests : GameTest
             level.isTutorialLevel = true;
             RCCAIWaypointsContainer path = Path();
             level.VehicleEnemies = new[] { VType.EnemyWithMine, VType.EnemyWithCar }.Select(t => new Vehicles { EnemyVehicleType = t, path = path }).ToArray();
-            level.FighterEnemies = new[] { new Fighters { EnemyFighterType = FType.Normal, Count = 2 }, new Fighters { EnemyFighterType = FType.Rifle, Count = 1 } };
+            level.FighterEnemies = new[] { new Fighters { EnemyFighterType = FType.Bat }, new Fighters { EnemyFighterType = FType.Normal, Count = 2 }, new Fighters { EnemyFighterType = FType.Rifle, Count = 1 } };
         });
         Assert.Equal(5, level.getTotalEnemies());
         Engine.Run(1f);
@@ -494,18 +494,21 @@ public class VehicleFaultTests : GameTest
     {
         StartGame();
         EnemyController car = null;
-        GameObject grenade = null;
+        GameObject grenade = null, player = null;
         Engine.Build(() =>
         {
             car = EnemyCar();
             Ground();
-            Make("PlayerCar", null, true, typeof(PlayerController)).transform.position = new Vector3(0f, 0f, 5f);
+            player = Make("PlayerCar", null, false, typeof(PlayerController));
+            player.transform.position = new Vector3(0f, 0f, 5f);
             grenade = Grenade();
         });
         car.setBehaviour("EnemyWithCar");
         Instantiate(grenade, new Vector3(3f, 2f, 0f), Quaternion.identity);
-        Engine.Run(6f);
-        Assert.Equal(car.Player, FindObjectOfType<PlayerController>().gameObject);
+        Engine.Run(1.5f);
+        player.SetActive(true);
+        Engine.Run(4.5f);
+        Assert.Equal(car.Player, player);
         Assert.False(car.enemyAnimator.GetBool("canFire"));
         Assert.NotNull(FindObjectOfType<Grenade>());
         Assert.False(GameObject.Find("Explosion").GetComponent<Detonator>().enabled);
