@@ -11,9 +11,9 @@ public class CubeSelect : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Unsubscribing stops the static event from calling a destroyed object.
+	/// Unsubscribing stops the static event from calling a disabled or destroyed object.
 	/// </summary>
-	void OnDestroy()
+	void OnDisable()
 	{
 		EasyTouch.On_SimpleTap -= On_SimpleTap;
 	}

@@ -203,7 +203,7 @@ public class LeaderBoardManager : MonoBehaviour
 		string[] parts = new string[] { "countryCode" };
 		parts = jsonString.Split(parts, StringSplitOptions.RemoveEmptyEntries);
 
-		string countryCode = parts.GetValue(1).ToString().Substring(3, 2);
+		string countryCode = parts.Length > 1 ? parts.GetValue(1).ToString().Substring(3, 2) : "";
 
 		print("countryCode " + countryCode);
 
@@ -215,7 +215,9 @@ public class LeaderBoardManager : MonoBehaviour
 
 		print("postEmailResponse " + postEmailResponse.text);
 
-		PlayerPrefs.SetString ("EmailSaved","true");
+		if (string.IsNullOrEmpty (postEmailResponse.error)) {
+			PlayerPrefs.SetString ("EmailSaved","true");
+		}
 
 	}
 

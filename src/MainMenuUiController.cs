@@ -52,11 +52,9 @@ public class MainMenuUiController : MonoBehaviour
     }
     public void Play()
     {
-        // Stopping by name only affects coroutines started by name; the ones here start from an
-        // IEnumerator, so earlier runs keep going.
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(0));
+        StartCoroutine("waitforSound", 0);
     }
 
     public void FreeCashPressed()
@@ -68,14 +66,14 @@ public class MainMenuUiController : MonoBehaviour
     public void settingPressed()
     {
         StopCoroutine("waitforSound");
-        StartCoroutine(waitforSound(8));
+        StartCoroutine("waitforSound", 8);
     }
 
     public void CrossPressed()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(7));
+        StartCoroutine("waitforSound", 7);
     }
 
     public void SpinCrossPressed()
@@ -91,14 +89,14 @@ public class MainMenuUiController : MonoBehaviour
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(1));
+        StartCoroutine("waitforSound", 1);
     }
 
     public void SettingBackButon()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(10));
+        StartCoroutine("waitforSound", 10);
     }
 
     public void ExitYesButton()
@@ -110,42 +108,42 @@ public class MainMenuUiController : MonoBehaviour
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(11));
+        StartCoroutine("waitforSound", 11);
     }
 
     public void ShowDailyBounousButton()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(12));
+        StartCoroutine("waitforSound", 12);
     }
 
     public void ExitDailyBounousButton()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(13));
+        StartCoroutine("waitforSound", 13);
     }
 
     public void ShowFreeCashButton()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(14));
+        StartCoroutine("waitforSound", 14);
     }
 
     public void ShowMoreGamesButton()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(15));
+        StartCoroutine("waitforSound", 15);
     }
 
     public void ExitMoreGamesButton()
     {
         StopCoroutine("waitforSound");
 
-        StartCoroutine(waitforSound(16));
+        StartCoroutine("waitforSound", 16);
     }
 
 

@@ -151,7 +151,7 @@ public class Message_Popup : MonoBehaviour
         StartCameraUI.SetActive(false);
         if (Singleton<GameController>.Instance.currentLevelController.startCamManager.ObjectToEnable)
         {
-            Singleton<GameController>.Instance.currentLevelController.startCamManager.ObjectToEnable.SetActive(false);
+            Singleton<GameController>.Instance.currentLevelController.startCamManager.ObjectToEnable.SetActive(true);
         }
         StopCoroutine("Exit_Animation");
     }

@@ -120,11 +120,14 @@ public class MissileScreenUI : MonoBehaviour
 		{
 			// Alpha is set to 0 before fading in so the overlay starts clear, and the panels swap
 			// only after the fade time.
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0f;
-			float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-			yield return new WaitForSeconds(fadeTime);
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			if (Singleton<GameController>.Instance.soundController != null)
+			{
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0f;
+				float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+				yield return new WaitForSeconds(fadeTime);
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			}
 			this.uiHandler.missileScreenUI.SetActive(false);
 			this.uiHandler.vehicleSelectionPanel.SetActive(true);
 			this.uiHandler.backMissileScreenBtn.SetActive(false);

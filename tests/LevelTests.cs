@@ -102,9 +102,14 @@ public class LevelTests : GameTest
         Assert.Equal("\"The enter button shows beside the driver's door\"", popup.Message2.text);
         Assert.True(popup.startManagerCamObj.activeSelf);
         Assert.False(popup.GameplayUI.activeSelf);
+        GameObject marker = Scenes.Make("Marker");
+        Singleton<GameController>.Instance.currentLevelController.startCamManager.ObjectToEnable = marker;
+        popup.ShowPopUp();
+        Assert.False(marker.activeSelf);
 
         popup.Exit();
         Engine.Run(1.1f);
+        Assert.True(marker.activeSelf);
         Assert.True(popup.GameplayUI.activeSelf);
         Assert.True(popup.MainCameraObj.activeSelf);
         Assert.False(popup.startManagerCamObj.activeSelf);

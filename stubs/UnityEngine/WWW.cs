@@ -25,6 +25,9 @@ namespace UnityEngine {
 		// The body received; empty while loading or when the request failed.
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
 
+		// Why the request failed (an error status or no connection); null while loading or on success.
+		public string error { get { return request.IsCanceled ? "Request timed out" : request.IsFaulted ? request.Exception.GetBaseException ().Message : null; } }
+
 		public override bool keepWaiting { get { return !isDone; } }
 
 		// The address actually asked: the URL itself, or its path and query on baseAddress.
