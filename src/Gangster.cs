@@ -16,14 +16,14 @@ public class Gangster : MonoBehaviour
 
 	public Role characterRole = Role.PoliceMan;
 
-	public enum b
+	public enum BehaviourType
 	{
 		RunAway,
 		StreetFighting,
 		StreetShooting
 	}
 
-	public enum e
+	public enum EnemyType
 	{
 		Normal,
 		Fighter,
@@ -31,7 +31,7 @@ public class Gangster : MonoBehaviour
 		Idle
 	}
 
-	public enum w
+	public enum Weapon
 	{
 		Normal,
 		Bat,
@@ -52,7 +52,7 @@ public class Gangster : MonoBehaviour
 
 	public Transform MainBody;
 
-    public w GansgterWeapon;
+    public Weapon GansgterWeapon;
 
 	public bool CombatMode;
 
@@ -137,19 +137,19 @@ public class Gangster : MonoBehaviour
     {
         if (type.Equals("Normal"))
         {
-            GansgterWeapon = w.Normal;
+            GansgterWeapon = Weapon.Normal;
         }
         else if (type.Equals("Bat"))
         {
-            GansgterWeapon = w.Bat;
+            GansgterWeapon = Weapon.Bat;
         }
         else if (type.Equals("Pistol"))
         {
-            GansgterWeapon = w.Pistol;
+            GansgterWeapon = Weapon.Pistol;
         }
         else if (type.Equals("Rifle"))
         {
-            GansgterWeapon = w.Rifle;
+            GansgterWeapon = Weapon.Rifle;
 
         }
         else if (type.Equals("Idle"))
@@ -157,7 +157,7 @@ public class Gangster : MonoBehaviour
             // The agent is turned off so an idle enemy stays in place; AttackOnPlayer turns it
             // back on before switching to the bat behaviour.
             Agent.enabled = false;
-            GansgterWeapon = w.Idle;
+            GansgterWeapon = Weapon.Idle;
         }
 
 		// An unrecognised type leaves the weapon unchanged but still starts the enemy.
@@ -173,30 +173,30 @@ public class Gangster : MonoBehaviour
 
         Anim.Rebind();
 
-        if (GansgterWeapon == w.Normal)
+        if (GansgterWeapon == Weapon.Normal)
         {
             // The first argument picks the animator shoot type and the idle, walk and run blends;
             // the second picks the gun slot.
             SwitchMyWeapon(0, 10);
             CombatMode = false;
         }
-        else if (GansgterWeapon == w.Bat)
+        else if (GansgterWeapon == Weapon.Bat)
         {
 
             SwitchMyWeapon(0, 0);
             CombatMode = true;
         }
-        else if (GansgterWeapon == w.Pistol)
+        else if (GansgterWeapon == Weapon.Pistol)
         {
             SwitchMyWeapon(1, 1);
             CombatMode = true;
         }
-        else if (GansgterWeapon == w.Rifle)
+        else if (GansgterWeapon == Weapon.Rifle)
         {
             SwitchMyWeapon(2, 2);
             CombatMode = true;
         }
-        else if (GansgterWeapon == w.Idle)
+        else if (GansgterWeapon == Weapon.Idle)
         {
             SwitchMyWeapon(0, 10);
             CombatMode = false;
@@ -218,7 +218,7 @@ public class Gangster : MonoBehaviour
         hitIndex = UnityEngine.Random.Range(0, HittingStrings.Length);
 
         // Idle enemies get no patrol coroutine and only react through AttackOnPlayer.
-        if (GansgterWeapon != w.Idle)
+        if (GansgterWeapon != Weapon.Idle)
             StartCoroutine("move");
 
     }
@@ -331,7 +331,7 @@ public class Gangster : MonoBehaviour
 
 		// Once the player is dead every non-idle enemy drops out of alert and combat each frame,
 		// so they return to patrolling.
-		if (Singleton<GameController>.Instance.playerController.isDead && !GansgterWeapon.Equals(w.Idle))
+		if (Singleton<GameController>.Instance.playerController.isDead && !GansgterWeapon.Equals(Weapon.Idle))
         {
             if (Alerted)
                 Alerted = false;
@@ -341,7 +341,7 @@ public class Gangster : MonoBehaviour
             canShoot = false;
         }
 
-        if (GansgterWeapon == w.Idle)
+        if (GansgterWeapon == Weapon.Idle)
 		{
             StartIdle(0);
             return;
@@ -378,7 +378,7 @@ public class Gangster : MonoBehaviour
                 // about half a second.
                 meleSpeed = Mathf.MoveTowards(meleSpeed, 1, Time.deltaTime * 2f);
                 NextDistance = Vector3.Distance(transform.position, CurrTargetObj.transform.position);
-                if (GansgterWeapon == w.Bat)
+                if (GansgterWeapon == Weapon.Bat)
                 {
                     // The destination is only reset when the target has moved, avoiding a path
                     // request every frame while it stands still.
@@ -611,7 +611,7 @@ public class Gangster : MonoBehaviour
 	void OnTriggerEnter(Collider coll)
 	{
 		if (coll.gameObject.tag.Equals("Player") || coll.gameObject.tag.Equals("FighterPlayer"))
-            if (GansgterWeapon == w.Bat)
+            if (GansgterWeapon == Weapon.Bat)
             {
 				print(coll.gameObject.name + " Enemy ENTER");
 				hitMe();
@@ -625,7 +625,7 @@ public class Gangster : MonoBehaviour
 	void OnTriggerExit(Collider coll)
 	{
 		if (coll.gameObject.tag.Equals("Player") || coll.gameObject.tag.Equals("FighterPlayer"))
-			if (GansgterWeapon == w.Bat)
+			if (GansgterWeapon == Weapon.Bat)
 			{
 				print(coll.gameObject.name + " Enemy EXIT");
 				followMe();
@@ -688,8 +688,8 @@ public class Gangster : MonoBehaviour
                 if (Alerted)
                 {
                     // Shooting is enabled only for shootTime seconds before the next destination
-                    // is issued; a melee enemy (w.Normal) never sets canShoot here.
-                    if (GansgterWeapon != w.Normal && activateShoot && CurrTargetObj != null)
+                    // is issued; a melee enemy (Weapon.Normal) never sets canShoot here.
+                    if (GansgterWeapon != Weapon.Normal && activateShoot && CurrTargetObj != null)
                     {
                         canShoot = true;
                         yield return new WaitForSeconds(shootTime);
@@ -965,7 +965,7 @@ public class Gangster : MonoBehaviour
 
 	public void AttackOnPlayer()
 	{
-		if (GansgterWeapon == w.Idle)
+		if (GansgterWeapon == Weapon.Idle)
 		{
 			// Random.Range with ints returns 1 to 3, so cases 0 and 8 are never chosen and rand 3
 			// does nothing.

@@ -165,7 +165,7 @@ public class VehicleTests : GameTest
         Engine.Frame();
         Gangster fighter = FindObjectOfType<Gangster>();
         Assert.Equal("Thug", fighter.transform.parent.name);
-        Assert.Equal(Gangster.w.Pistol, fighter.GansgterWeapon);
+        Assert.Equal(Gangster.Weapon.Pistol, fighter.GansgterWeapon);
         Assert.True(Vector3.Distance(fighter.transform.position, level.transform.position) <= level.spawnRadius);
     }
 
@@ -194,7 +194,7 @@ public class VehicleTests : GameTest
 
         Engine.Run(0.04f);
         Gangster fighter = FindObjectOfType<Gangster>();
-        Assert.Equal(Gangster.w.Bat, fighter.GansgterWeapon);
+        Assert.Equal(Gangster.Weapon.Bat, fighter.GansgterWeapon);
         Assert.True(fighter.Alerted);
     }
 
@@ -486,7 +486,7 @@ public class VehicleFaultTests : GameTest
         Assert.Empty(FindObjectsOfType<Gangster>());
         level.spawnFightersNow();
         Engine.Run(1f);
-        Assert.Equal(new[] { Gangster.w.Normal, Gangster.w.Normal, Gangster.w.Rifle }, FindObjectsOfType<Gangster>().Select(g => g.GansgterWeapon));
+        Assert.Equal(new[] { Gangster.Weapon.Normal, Gangster.Weapon.Normal, Gangster.Weapon.Rifle }, FindObjectsOfType<Gangster>().Select(g => g.GansgterWeapon));
     }
 
     [Fact]
