@@ -29,9 +29,9 @@ public class EnemyController : MonoBehaviour
 	public Texture[] enemyTextures;
 	public GameObject enemyModel;
 	public Destroyer destroyer;
-	private int canFire = 0;
+	private int fireCounter = 0;
 
-	private int indexx;
+	private int weaponIndex;
 
 	private int force;
 
@@ -211,8 +211,8 @@ public class EnemyController : MonoBehaviour
 		// range.
 		if (this.selectedType == EnemyController.EnemyType.EnemyWithGun || this.selectedType == EnemyController.EnemyType.EnemyWithMissile)
 		{
-			float num = Vector3.Distance(this.Player.transform.position, base.transform.position);
-			if (num < (float)this.distanceToAttach)
+			float distance = Vector3.Distance(this.Player.transform.position, base.transform.position);
+			if (distance < this.distanceToAttach)
 			{
                 enemyAnimator.SetBool("FireReady", false);
                 this.enemyAnimator.SetBool("Fire", true);
@@ -222,8 +222,8 @@ public class EnemyController : MonoBehaviour
 		}
 		if (this.selectedType == EnemyController.EnemyType.EnemyWithGrenade || this.selectedType == EnemyController.EnemyType.EnemyWithMine)
 		{
-			float num2 = Vector3.Distance(this.Player.transform.position, base.transform.position);
-			if (num2 < (float)this.distanceToAttach)
+			float distance = Vector3.Distance(this.Player.transform.position, base.transform.position);
+			if (distance < this.distanceToAttach)
 			{
                 enemyAnimator.SetBool("FireReady", true);
 				this.CanFire(this.weaponLauncherIndex);
@@ -234,7 +234,7 @@ public class EnemyController : MonoBehaviour
 
 	private void goFire()
 	{
-		this.weaponLauncher[this.indexx].Shoot();
+		this.weaponLauncher[this.weaponIndex].Shoot();
 	}
 
 	/// <summary>
@@ -243,11 +243,11 @@ public class EnemyController : MonoBehaviour
 	/// </summary>
 	public void CanFire(int index)
 	{
-		this.canFire++;
-		this.indexx = index;
-		if (this.canFire > this.fireRate)
+		this.fireCounter++;
+		this.weaponIndex = index;
+		if (this.fireCounter > this.fireRate)
 		{
-			this.canFire = 0;
+			this.fireCounter = 0;
 			this.enemyAnimator.SetTrigger("canFire");
 			if (animationType)
 			{
@@ -265,25 +265,25 @@ public class EnemyController : MonoBehaviour
 	// shoot grenade and land mine function
 	public void Shoot()
 	{
-		// Grenade is the default prefab; force stays at its last value if indexx is neither 1 nor
-		// 2.
-		GameObject original = this.grenadePrefab;
-		if (indexx == 1)
+		// Grenade is the default prefab; force stays at its last value if weaponIndex is neither 1
+		// nor 2.
+		GameObject prefab = this.grenadePrefab;
+		if (weaponIndex == 1)
 		{
-			original = this.grenadePrefab;
+			prefab = this.grenadePrefab;
 			this.force = 250;
 		}
-		else if (indexx == 2)
+		else if (weaponIndex == 2)
 		{
-			original = this.minePrefab;
+			prefab = this.minePrefab;
 			this.force = 100;
 		}
 		// Spawned 2 units above the hand, using the enemy's local rotation.
-		GameObject gameObject = UnityEngine.Object.Instantiate(original, new Vector3(this.enemyHandPos.transform.position.x, this.enemyHandPos.transform.position.y + 2f, this.enemyHandPos.transform.position.z), this.Enemy.transform.localRotation);
-		Physics.IgnoreCollision(gameObject.GetComponent<BoxCollider>(), this.enemyCollider.GetComponent<BoxCollider>());
+		GameObject projectile = UnityEngine.Object.Instantiate(prefab, new Vector3(this.enemyHandPos.transform.position.x, this.enemyHandPos.transform.position.y + 2f, this.enemyHandPos.transform.position.z), this.Enemy.transform.localRotation);
+		Physics.IgnoreCollision(projectile.GetComponent<BoxCollider>(), this.enemyCollider.GetComponent<BoxCollider>());
 		// The force grows with distance: a player 10 units away with force 250 gives a push of
 		// about 2500.
-		gameObject.GetComponent<Rigidbody>().AddForce((this.Player.transform.position - this.Enemy.transform.position) * this.force);
+		projectile.GetComponent<Rigidbody>().AddForce((this.Player.transform.position - this.Enemy.transform.position) * this.force);
 	}
 
 	public void TakeDamage(int amount)
@@ -293,8 +293,7 @@ public class EnemyController : MonoBehaviour
 			this.currentHealth -= amount;
 			// The bar fraction assumes 100 as the maximum, so it is only right while
 			// startingHealth is 100.
-			float num = (float)this.currentHealth / 100f;
-			GetComponent<EnemyLocator>().updateBarValue(num);
+			GetComponent<EnemyLocator>().updateBarValue(this.currentHealth / 100f);
 		}
 		// isDead makes the death handling run once, even if more hits arrive.
 		if (this.currentHealth <= 0 && !this.isDead)
