@@ -70,14 +70,13 @@ public class GameSceneController : MonoBehaviour
 
 	public void PlayerInitialize()
 	{
-		int vehicleId = 0;
-		vehicleId = Singleton<GameController>.Instance.SelectedVehicle;
+		int vehicleId = Singleton<GameController>.Instance.SelectedVehicle;
 
-		Transform transform = MissionWisePlayerPosition[Singleton<GameController>.Instance.SelectedMission-1];
+		Transform spawnPoint = MissionWisePlayerPosition[Singleton<GameController>.Instance.SelectedMission-1];
 		// SelectedVehicle indexes PlayerList directly from 0.
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.uiManager.PlayerList[vehicleId].gameObject);
-		gameObject.transform.position = transform.position;
-		gameObject.transform.localEulerAngles = transform.localEulerAngles;
+		GameObject vehicle = UnityEngine.Object.Instantiate(this.uiManager.PlayerList[vehicleId].gameObject);
+		vehicle.transform.position = spawnPoint.position;
+		vehicle.transform.localEulerAngles = spawnPoint.localEulerAngles;
 	}
 
 	public int GetTotalTargetTokill()
@@ -112,43 +111,43 @@ public class GameSceneController : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int enemyCount = 0;
 		if (this.MP[this.levelNo].GetA() != 0)
 		{
-			num = this.MP[this.levelNo].GetA();
-			int num2 = this.EnemyInstantiate(num, wayPointIndex, "A");
+			enemyCount = this.MP[this.levelNo].GetA();
+			int spawned = this.EnemyInstantiate(enemyCount, wayPointIndex, "A");
 			// Subtracting the spawned count brings this type's counter to 0, so the next call
 			// moves on to the next type.
-			this.MP[this.levelNo].SetA(-num2);
-			this.enemyWaveCount = num2;
+			this.MP[this.levelNo].SetA(-spawned);
+			this.enemyWaveCount = spawned;
 		}
 		else if (this.MP[this.levelNo].GetB() != 0)
 		{
-			num = this.MP[this.levelNo].GetB();
-			int num3 = this.EnemyInstantiate(num, wayPointIndex, "B");
-			this.MP[this.levelNo].SetB(-num3);
-			this.enemyWaveCount = num3;
+			enemyCount = this.MP[this.levelNo].GetB();
+			int spawned = this.EnemyInstantiate(enemyCount, wayPointIndex, "B");
+			this.MP[this.levelNo].SetB(-spawned);
+			this.enemyWaveCount = spawned;
 		}
 		else if (this.MP[this.levelNo].GetC() != 0)
 		{
-			num = this.MP[this.levelNo].GetC();
-			int num4 = this.EnemyInstantiate(num, wayPointIndex, "C");
-			this.MP[this.levelNo].SetC(-num4);
-			this.enemyWaveCount = num4;
+			enemyCount = this.MP[this.levelNo].GetC();
+			int spawned = this.EnemyInstantiate(enemyCount, wayPointIndex, "C");
+			this.MP[this.levelNo].SetC(-spawned);
+			this.enemyWaveCount = spawned;
 		}
 		else if (this.MP[this.levelNo].GetD() != 0)
 		{
-			num = this.MP[this.levelNo].GetD();
-			int num5 = this.EnemyInstantiate(num, wayPointIndex, "D");
-			this.MP[this.levelNo].SetD(-num5);
-			this.enemyWaveCount = num5;
+			enemyCount = this.MP[this.levelNo].GetD();
+			int spawned = this.EnemyInstantiate(enemyCount, wayPointIndex, "D");
+			this.MP[this.levelNo].SetD(-spawned);
+			this.enemyWaveCount = spawned;
 		}
 		else if (this.MP[this.levelNo].GetE() != 0)
 		{
-			num = this.MP[this.levelNo].GetE();
-			int num6 = this.EnemyInstantiate(num, wayPointIndex, "E");
-			this.MP[this.levelNo].SetE(-num6);
-			this.enemyWaveCount = num6;
+			enemyCount = this.MP[this.levelNo].GetE();
+			int spawned = this.EnemyInstantiate(enemyCount, wayPointIndex, "E");
+			this.MP[this.levelNo].SetE(-spawned);
+			this.enemyWaveCount = spawned;
 		}
 		else
 		{
@@ -167,27 +166,25 @@ public class GameSceneController : MonoBehaviour
 
     private int EnemyInstantiate(int numEnemy, int wayPointIndex, string wave)
 	{
-		int num = 0;
-		int iCount = 0;
+		int spawned = 0;
 		
 		for (int i = 0; i < numEnemy; i++)
 		{
 			this.enemyObj = UnityEngine.Object.Instantiate(this.EnemyPrefab, Vector3.zero, Quaternion.identity);
 			this.rccAICarController = this.enemyObj.GetComponent<RCCAICarController>();
 
-			iCount = i;
 			// i is added twice, so enemies sit on every second waypoint: with wayPointIndex 3 they
 			// use 3, 5, 7 and so on. The list must be long enough for this.
-			this.enemyObj.transform.position = this.WayPointList[this.rccAICarController.currentWaypoint + i + wayPointIndex+iCount].position;
-			this.enemyObj.transform.localEulerAngles = this.WayPointList[this.rccAICarController.currentWaypoint + i + wayPointIndex+iCount].localEulerAngles;
+			this.enemyObj.transform.position = this.WayPointList[this.rccAICarController.currentWaypoint + i + wayPointIndex+i].position;
+			this.enemyObj.transform.localEulerAngles = this.WayPointList[this.rccAICarController.currentWaypoint + i + wayPointIndex+i].localEulerAngles;
 			// Replaces the waypoint offset from the prefab so the AI drives on from its spawn
 			// point.
-			this.rccAICarController.currentWaypoint = wayPointIndex + i + iCount;
+			this.rccAICarController.currentWaypoint = wayPointIndex + i + i;
 			this.enemyObj.GetComponent<EnemyController>().SetBehavior(wave);
 
-			num++;
+			spawned++;
 		}
-		return num;
+		return spawned;
 	}
 
     private void SetEnvironment()
