@@ -11,20 +11,20 @@ public class DailySpinUIController : MonoBehaviour
     public void checkAndSpin()
     {
         string today = DateTime.Now.ToString("yyyy-MM-dd");
-        GameObject gameObject = UnityEngine.Object.Instantiate(popUp);
+        GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
         if (PlayerPrefs.GetString("LastSpinDay", "") != today)
         {
             int reward = rewardList[UnityEngine.Random.Range(0, rewardList.Length)];
             Constants.SetTotalCash(reward);
             PlayerPrefs.SetString("LastSpinDay", today);
             FindObjectOfType<TopBarUI>().TotalCashUI();
-            gameObject.GetComponent<PopUp>().setPopUp("CONGRATULATIONS", "You won " + reward + " cash.", "ok", "ok");
+            popUpObj.GetComponent<PopUp>().setPopUp("CONGRATULATIONS", "You won " + reward + " cash.", "ok", "ok");
             print("Spin reward :" + reward);
         }
         else
         {
-            gameObject.GetComponent<PopUp>().setPopUp("DAILY SPIN", "Come back tomorrow.", "ok", "ok");
+            popUpObj.GetComponent<PopUp>().setPopUp("DAILY SPIN", "Come back tomorrow.", "ok", "ok");
         }
-        gameObject.transform.SetParent(parent.transform, false);
+        popUpObj.transform.SetParent(parent.transform, false);
     }
 }

@@ -59,8 +59,8 @@ public class MainMenuUiController : MonoBehaviour
 
     public void FreeCashPressed()
     {
-        GameObject temp = Instantiate(freeCashUI) as GameObject;
-        temp.transform.SetParent(StoreUI.gameObject.transform, false);
+        GameObject freeCash = Instantiate(freeCashUI);
+        freeCash.transform.SetParent(StoreUI.gameObject.transform, false);
     }
 
     public void settingPressed()

@@ -45,15 +45,15 @@ public class MissileScreenUI : MonoBehaviour
 		// Only the funds are checked here; the purchase key passed to the popup is 0-based.
 		if (this.missilePackList[0] <= Constants.GetTotalCash())
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(popUp);
-			gameObject.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "MissilePack0");
-			gameObject.transform.SetParent(parent.transform, false);
+			GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
+			popUpObj.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "MissilePack0");
+			popUpObj.transform.SetParent(parent.transform, false);
 		}
 		else
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(popUp);
-			gameObject2.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
-			gameObject2.transform.SetParent(parent.transform, false);
+			GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
+			popUpObj.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
+			popUpObj.transform.SetParent(parent.transform, false);
 		}
 	}
 
@@ -65,15 +65,15 @@ public class MissileScreenUI : MonoBehaviour
 		}
 		if (this.missilePackList[1] <= Constants.GetTotalCash())
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(popUp);
-			gameObject.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "MissilePack1");
-			gameObject.transform.SetParent(parent.transform, false);
+			GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
+			popUpObj.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "MissilePack1");
+			popUpObj.transform.SetParent(parent.transform, false);
 		}
 		else
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(popUp);
-			gameObject2.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
-			gameObject2.transform.SetParent(parent.transform, false);
+			GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
+			popUpObj.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
+			popUpObj.transform.SetParent(parent.transform, false);
 		}
 	}
 
@@ -85,15 +85,15 @@ public class MissileScreenUI : MonoBehaviour
 		}
 		if (this.missilePackList[2] <= Constants.GetTotalCash())
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(popUp);
-			gameObject.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "MissilePack2");
-			gameObject.transform.SetParent(parent.transform, false);
+			GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
+			popUpObj.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "MissilePack2");
+			popUpObj.transform.SetParent(parent.transform, false);
 		}
 		else
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(popUp);
-			gameObject2.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
-			gameObject2.transform.SetParent(parent.transform, false);
+			GameObject popUpObj = UnityEngine.Object.Instantiate(popUp);
+			popUpObj.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
+			popUpObj.transform.SetParent(parent.transform, false);
 		}
 	}
 

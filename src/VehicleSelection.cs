@@ -55,16 +55,16 @@ public class VehicleSelection : MonoBehaviour
         {
             return;
         }
-        GameObject gameObject = Instantiate(popUp);
+        GameObject popUpObj = Instantiate(popUp);
         if (vehiclePrices[vehicle] <= Constants.GetTotalCash())
         {
-            gameObject.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "Vehicle_" + vehicle);
+            popUpObj.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "Vehicle_" + vehicle);
         }
         else
         {
-            gameObject.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
+            popUpObj.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");
         }
-        gameObject.transform.SetParent(parent.transform, false);
+        popUpObj.transform.SetParent(parent.transform, false);
     }
 
     public void NextBtn()
