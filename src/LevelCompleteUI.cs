@@ -57,7 +57,7 @@ public class LevelCompleteUI : BaseUI
 	// Calculate total Kills, Cash and Scored
 	private void Kills_Cash_Score()
 	{
-		this.kills = 0 + Singleton<GameController>.Instance.currentLevelController.civilianKilled + Singleton<GameController>.Instance.currentLevelController.gangsterKilled + Singleton<GameController>.Instance.currentLevelController.policeManKilled + Singleton<GameController>.Instance.currentLevelController.terroristKilled; 
+		this.kills = Singleton<GameController>.Instance.currentLevelController.civilianKilled + Singleton<GameController>.Instance.currentLevelController.gangsterKilled + Singleton<GameController>.Instance.currentLevelController.policeManKilled + Singleton<GameController>.Instance.currentLevelController.terroristKilled; 
 		
 		this.totalKills.text = this.kills.ToString();
 
@@ -112,8 +112,8 @@ public class LevelCompleteUI : BaseUI
 
 	private void SetPlayerScore(int newScore)
 	{
-		int @int = PlayerPrefs.GetInt("player_score", 0);
-		PlayerPrefs.SetInt("player_score", @int + newScore);
+		int playerScore = PlayerPrefs.GetInt("player_score", 0);
+		PlayerPrefs.SetInt("player_score", playerScore + newScore);
 	}
 
 	private void Update()

@@ -58,10 +58,10 @@ public class LevelUIController : MonoBehaviour {
 
 	public void Play()
 	{
-        GameObject gg = GameObject.FindGameObjectWithTag("Admob");
-        if (gg != null)
+        GameObject admob = GameObject.FindGameObjectWithTag("Admob");
+        if (admob != null)
         {
-            gg.SendMessage("HideBanner");
+            admob.SendMessage("HideBanner");
         }
         StartCoroutine(waitforSound(2));
         loadingPanel.SetActive(true);

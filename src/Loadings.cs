@@ -7,7 +7,7 @@ public class Loadings : MonoBehaviour
 
 	public bool isStart;
 
-	private AsyncOperation a;
+	private AsyncOperation loadOperation;
 
 	private bool isAdd;
 
@@ -26,24 +26,24 @@ public class Loadings : MonoBehaviour
 
 	public void levelName(string levelName)
 	{
-		a = Application.LoadLevelAsync(levelName);
+		loadOperation = Application.LoadLevelAsync(levelName);
 	}
 
 	public void levelName(int levelNo)
 	{
-		a = Application.LoadLevelAsync(levelNo);
+		loadOperation = Application.LoadLevelAsync(levelNo);
 	}
 
 	private void Update()
 	{
-		bar.fillAmount = a.progress;
-		if (a.progress > 0.5f && !isAdd)
+		bar.fillAmount = loadOperation.progress;
+		if (loadOperation.progress > 0.5f && !isAdd)
 		{
 			isAdd = true;
 		}
 		// The start-up loader is kept, but any other loader destroys itself once its scene load
 		// finishes.
-		if (a.isDone && !isStart)
+		if (loadOperation.isDone && !isStart)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
