@@ -22,11 +22,11 @@ public class Fading : MonoBehaviour
 	private void OnGUI()
 	{
 		// OnGUI can run several times a frame, so alpha may move more than once per frame.
-		this.alpha += (float)this.fadeDir * this.fadeSpeed * Time.deltaTime;
+		this.alpha += this.fadeDir * this.fadeSpeed * Time.deltaTime;
 		this.alpha = Mathf.Clamp01(this.alpha);
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, this.alpha);
 		GUI.depth = this.drawDepth;
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.fadeOutTexture);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.fadeOutTexture);
 	}
 
 	/// <summary>

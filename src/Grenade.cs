@@ -11,8 +11,7 @@ public class Grenade : MonoBehaviour
 	private void OnCollisionEnter()
 	{
 		// Looks for colliders within 5 units of the impact.
-		Collider[] array = Physics.OverlapSphere(base.transform.position, 5f);
-		foreach (Collider collider in array)
+		foreach (Collider collider in Physics.OverlapSphere(base.transform.position, 5f))
 		{
 			// If an Enemy-tagged collider is met first, the whole check stops without exploding,
 			// so the grenade is kept.

@@ -182,7 +182,7 @@ public class GunCS : MonoBehaviour {
 
                 }
                 if (projectileOrigin != null && bulletPrefab != null) {
-					BulletCS bullet = Instantiate(bulletPrefab, projectileOrigin.position, projectileOrigin.rotation) as BulletCS;
+					BulletCS bullet = Instantiate(bulletPrefab, projectileOrigin.position, projectileOrigin.rotation);
                     // Only the name is set here. BulletCS chooses damage by tag, which comes from
                     // the prefab.
                     bullet.name = "PBullet";

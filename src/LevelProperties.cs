@@ -154,7 +154,7 @@ public class LevelProperties : MonoBehaviour {
             // An entry with Count 0 is passed over without spawning.
             if (FighterEnemies[count_outer].Count > 0) {
       
-                GameObject fObj = (GameObject)Instantiate(Fighter_Enemy_Prefab, hit.position, Quaternion.Euler(0, Random.Range(0, 360), 0));
+                GameObject fObj = Instantiate(Fighter_Enemy_Prefab, hit.position, Quaternion.Euler(0, Random.Range(0, 360), 0));
 
                 fObj.name = FighterEnemies[count_outer].Name;
                 // Fighters aim at the on-foot player in fighter mode or the tutorial, and at the
@@ -211,7 +211,6 @@ public class LevelProperties : MonoBehaviour {
     IEnumerator SpwanVehicle() {
         path = new UnityEngine.AI.NavMeshPath();
         int count_outer = 0;
-        int totals = VehicleEnemies.Length;
         while (count_outer < totalEnemyVehicle) {
 
             do
@@ -228,7 +227,7 @@ public class LevelProperties : MonoBehaviour {
 
          
           
-            GameObject vehicle = (GameObject)Instantiate(Vehicle_Enemy_Prefab, VehicleEnemies[count_outer].path.waypoints[VehicleEnemies[count_outer].spwaningIndex].position,VehicleEnemies[count_outer].path.waypoints[VehicleEnemies[count_outer].spwaningIndex].rotation);
+            GameObject vehicle = Instantiate(Vehicle_Enemy_Prefab, VehicleEnemies[count_outer].path.waypoints[VehicleEnemies[count_outer].spwaningIndex].position,VehicleEnemies[count_outer].path.waypoints[VehicleEnemies[count_outer].spwaningIndex].rotation);
            vehicle.name = VehicleEnemies[count_outer].Name;
            
             vehicle.GetComponent<RCCAICarController>().setPath(VehicleEnemies[count_outer].path, VehicleEnemies[count_outer].spwaningIndex);

@@ -69,9 +69,8 @@ public class PlayerCtrl : MonoBehaviour {
             PlayerDead();
         }
         // Fill ratio, e.g. 40 left of 100 gives 0.4; a starting health of 0 would divide by zero.
-        float val = (totalHealth / startHealth);
 	    if(healthBar) 
-            healthBar.fillAmount = val;
+            healthBar.fillAmount = totalHealth / startHealth;
     }
   
     void  Update () {
@@ -329,9 +328,9 @@ public class PlayerCtrl : MonoBehaviour {
          // Spawns the crack and particles, then pushes and damages everything in radius on
          // blastMask; force[0] is used for cars, force[1] for people, so force needs at least two
          // entries.
-         GameObject go = (GameObject)Instantiate(cracks.jumpCrack, transform.position, cracks.jumpCrack.transform.rotation);
+         GameObject go = Instantiate(cracks.jumpCrack, transform.position, cracks.jumpCrack.transform.rotation);
             Instantiate(cracks.crackParticle, transform.position, Quaternion.identity);
-            Collider[] Cols = Physics.OverlapSphere(transform.position, cracks.radius, (int)cracks.blastMask, QueryTriggerInteraction.Ignore);
+            Collider[] Cols = Physics.OverlapSphere(transform.position, cracks.radius, cracks.blastMask, QueryTriggerInteraction.Ignore);
         Singleton<GameController>.Instance.soundController.PlayJumpCrackSound();
             for (int i = 0; i < Cols.Length; i++) {
            

@@ -130,10 +130,9 @@ public class WalkingEnemyController : MonoBehaviour
            
         }
 
-        float _temp = totalHealth / 100;
         if (HealthBar)
         {
-            HealthBar.updateBarValue(_temp);
+            HealthBar.updateBarValue(totalHealth / 100);
         }
     }
 
