@@ -16,14 +16,14 @@ public class Gangster : MonoBehaviour
 
 	public Role characterRole = Role.PoliceMan;
 
-	public enum BehaviourType
+	public enum b
 	{
 		RunAway,
 		StreetFighting,
 		StreetShooting
 	}
 
-	public enum EnemyType
+	public enum e
 	{
 		Normal,
 		Fighter,
